@@ -1,0 +1,190 @@
+using System.Collections.Generic;
+using System.Drawing;
+using PaintDotNet;
+using PaintDotNet.Effects;
+using PaintDotNet.PropertySystem;
+using PaintDotNet.IndirectUI;
+
+namespace GradientBlurEffect
+{
+    /// <summary>
+    /// Exposes the blur settings through the property system and caches them in fields for
+    /// rendering.
+    /// </summary>
+    public sealed class GradientBlurFx : PropertyBasedEffect
+    {
+        public enum PropertyNames
+        {
+            BlurAmount,
+            Offset,
+            UnbRadius,
+            BluRadius,
+            BlurMode,
+            DistMode,
+            Borders
+        }
+
+        public enum ChoiceList
+        {
+            circle, square, horiz, vertic
+        }
+
+        int Amount1;
+        int Amount2;
+        int Amount3;
+        int Amount4;
+        Pair<double, double> offset;
+        bool DistM;
+        bool Bord;
+
+        public static Bitmap StaticImage
+        {
+            get
+            {
+                return GradientBlur.Resource.Icon;
+            }
+        }
+
+        public static string StaticName
+        {
+            get
+            {
+                return "Gradient Blur";
+            }
+        }
+
+        public static string StaticSubMenuName
+        {
+            get
+            {
+                return SubmenuNames.Blurs;
+            }
+        }
+
+        public GradientBlurFx()
+            : base(StaticName, StaticImage, StaticSubMenuName, EffectFlags.Configurable)
+        {
+        
+            
+        }
+
+        protected override PropertyCollection OnCreatePropertyCollection()
+        {
+            List<Property> props = new List<Property>();
+
+            // The centre offset defaults to (0,0) and each axis is limited to -1…+1.
+            props.Add(new DoubleVectorProperty(PropertyNames.Offset, Pair.Create(0.0, 0.0), Pair.Create(-1.0, -1.0), Pair.Create(+1.0, +1.0)));
+
+            props.Add(new Int32Property(PropertyNames.BlurAmount, 10, 0, 200));
+
+            // Both distances share the range 0…4000 with no ordering enforced. The unblurred
+            // distance may exceed the blurred one.
+            props.Add(new Int32Property(PropertyNames.UnbRadius, 150, 0, 4000));
+            props.Add(new Int32Property(PropertyNames.BluRadius, 200, 0, 4000));
+
+            // The trailing false creates this as an ordinary choice list rather than a read-only
+            // one.
+            props.Add(StaticListChoiceProperty.CreateForEnum<ChoiceList>(PropertyNames.BlurMode, ChoiceList.circle, false));
+
+            props.Add(new BooleanProperty(PropertyNames.DistMode, false));
+
+            props.Add(new BooleanProperty(PropertyNames.Borders, false));
+
+            return new PropertyCollection(props);
+        }
+
+       
+
+
+        protected override ControlInfo OnCreateConfigUI(PropertyCollection props)
+        {
+            ControlInfo configUI = CreateDefaultConfigUI(props);
+
+            // The live source surface is aliased as the backdrop of the offset picker, so the user
+            // places the centre on the real picture.
+            Surface s = this.EnvironmentParameters.SourceSurface;
+            Bitmap bmp = s.CreateAliasedBitmap();
+            ImageResource img = ImageResource.FromImage(bmp);
+
+            configUI.SetPropertyControlValue(PropertyNames.Offset, ControlInfoPropertyNames.ShowHeaderLabel, "X,Y Offset of the center");
+            configUI.SetPropertyControlValue(PropertyNames.Offset, "ImageUnderlay", img);
+           
+
+            configUI.SetPropertyControlValue(PropertyNames.BlurAmount, ControlInfoPropertyNames.ShowHeaderLabel, "Blur amount");
+
+            configUI.SetPropertyControlValue(PropertyNames.UnbRadius, ControlInfoPropertyNames.ShowHeaderLabel, "Unblurred distance");
+            configUI.SetPropertyControlValue(PropertyNames.BluRadius, ControlInfoPropertyNames.ShowHeaderLabel, "Blurred distance");
+
+            configUI.SetPropertyControlValue(PropertyNames.BlurMode, ControlInfoPropertyNames.ShowHeaderLabel, "Choose the shape of blur");
+            PropertyControlInfo choiceUI = configUI.FindControlForPropertyName(PropertyNames.BlurMode);
+            choiceUI.SetValueDisplayName(ChoiceList.circle, "Circle/Ellipse");
+            choiceUI.SetValueDisplayName(ChoiceList.square, "Square/Rectangle");
+            
+            choiceUI.SetValueDisplayName(ChoiceList.horiz, "Horizontal");
+            choiceUI.SetValueDisplayName(ChoiceList.vertic, "Vertical");
+
+            configUI.SetPropertyControlValue(PropertyNames.DistMode, ControlInfoPropertyNames.ShowHeaderLabel, "Distance Mode");
+            // The DistMode flag chooses whether distance is counted from the centre or from the
+            // edge of the shape.
+            configUI.SetPropertyControlValue(PropertyNames.DistMode, ControlInfoPropertyNames.Description, "OFF=from the center(circle)\nON=from the edge(ellipse)");
+
+    
+
+            configUI.SetPropertyControlValue(PropertyNames.Borders, ControlInfoPropertyNames.ShowHeaderLabel, "Show guide lines");
+            configUI.SetPropertyControlValue(PropertyNames.Borders, ControlInfoPropertyNames.Description, "OFF=no\nON=lines");
+            
+
+            return configUI;
+        }
+
+        protected override void OnSetRenderInfo(PropertyBasedEffectConfigToken newToken, RenderArgs dstArgs, RenderArgs srcArgs)
+        {
+          
+            Amount1 = newToken.GetProperty<Int32Property>(PropertyNames.BlurAmount).Value;
+
+            Amount2 = newToken.GetProperty<Int32Property>(PropertyNames.UnbRadius).Value;
+            Amount3 = newToken.GetProperty<Int32Property>(PropertyNames.BluRadius).Value;
+
+            // The choice value is stored as its enum ordinal: circle 0, square 1, horiz 2, vertic
+            // 3. Reordering ChoiceList changes these numbers.
+            Amount4 = (int)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.BlurMode).Value;
+
+            // Both components lie in [-1, +1], as declared in the property collection, so they are
+            // relative to the image rather than in pixels.
+            offset = newToken.GetProperty<DoubleVectorProperty>(PropertyNames.Offset).Value;
+
+            DistM = newToken.GetProperty<BooleanProperty>(PropertyNames.DistMode).Value;
+            Bord = newToken.GetProperty<BooleanProperty>(PropertyNames.Borders).Value;
+           
+            // The fields are copied before the base call, so rendering sees the values from this
+            // token.
+            base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
+        }
+
+        // this row operates on a diameter basis instead of radius,
+        // which is why we multiply amount * 2 for the row-length
+        public static int[] CreateGaussianBlurRow(int amount)
+        {
+            // Row length is odd, 2·amount+1, so there is one centre tap. For example, amount 3
+            // gives 7 entries.
+            int len = 1 + amount * 2;
+            int[] row = new int[len];
+            // The loop runs to amount inclusive and mirrors each weight, so the weights rise
+            // linearly to the centre and fall again. For amount 2 the row is 16,32,48,32,16. When
+            // i reaches amount, both writes land on the centre cell.
+            for (int i = 0; i <= amount; ++i)
+            {
+                // Weights are scaled by 16 and never zero, so amount 0 still yields a single entry
+                // of 16.
+                row[i] = 16 * (i + 1);
+                row[row.Length - i - 1] = row[i];
+            }
+
+            return row;
+        }
+
+        
+       
+        
+    }
+}
