@@ -9,15 +9,12 @@ using System.Drawing.Drawing2D;
 
 using PaintDotNet;
 
-using PaintDotNet.Drawing;
 
 using PaintDotNet.Effects;
 
-using PaintDotNet.Rendering;
 
 using PaintDotNet.IndirectUI;
 
-using PaintDotNet.Data;
 
 using PaintDotNet.PropertySystem;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using PaintDotNet;
 using PaintDotNet.Effects;
-using PaintDotNet.Rendering;
 using PaintDotNet.IndirectUI;
 using PaintDotNet.PropertySystem;
 

@@ -83,7 +83,7 @@ namespace XYCoordsEffect
             base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
         }
 
-        public override void OnRender(Rectangle[] rois, int startIndex, int length)
+        protected override void OnRender(Rectangle[] rois, int startIndex, int length)
         {
             Surface dest = DstArgs.Surface;
             Surface src = SrcArgs.Surface;

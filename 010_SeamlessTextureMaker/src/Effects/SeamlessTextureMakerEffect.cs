@@ -137,7 +137,7 @@ namespace SeamlessTextureMaker.Effects
 			base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
         }
 
-        public override void OnRender(Rectangle[] rois, int startIndex, int length)
+        protected override void OnRender(Rectangle[] rois, int startIndex, int length)
         {
             for (int i = startIndex; i < startIndex + length; ++i)
             {

@@ -1,0 +1,58 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using EffectHost;
+using PaintDotNet;
+using PaintDotNet.Effects;
+using Xunit;
+
+// The WinForms dialogs are made on one thread at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace EffectTests
+{
+    /// <summary>
+    /// Runs a plug-in as the example host does: load, dialog, token, render.
+    /// </summary>
+    public static class Render
+    {
+        public static readonly ColorBgra Black = ColorBgra.FromBgr(0, 0, 0);
+        public static readonly ColorBgra White = ColorBgra.FromBgr(255, 255, 255);
+
+        public static string PlugIn(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name + ".dll");
+        }
+
+        public static Effect Load(string plugIn)
+        {
+            return Host.LoadEffects(PlugIn(plugIn)).Single();
+        }
+
+        public static Surface Picture(int width, int height, Func<int, int, ColorBgra> color)
+        {
+            Surface surface = new Surface(width, height);
+            for (int y = 0; y < height; y++)
+            {
+                for (int x = 0; x < width; x++)
+                {
+                    surface[x, y] = color(x, y);
+                }
+            }
+            return surface;
+        }
+
+        public static Surface Run(string plugIn, Surface source, params string[] settings)
+        {
+            return Run(plugIn, source, source.Bounds, settings);
+        }
+
+        public static Surface Run(string plugIn, Surface source, Rectangle selection, params string[] settings)
+        {
+            Effect effect = Load(plugIn);
+            EffectConfigToken token = Host.Configure(Host.CreateDialog(effect, source, selection), settings);
+            return Host.Render(effect, token, source);
+        }
+    }
+}
