@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -41,6 +42,30 @@ namespace EffectTests
                 }
             }
             return surface;
+        }
+
+        /// <summary>
+        /// A picture whose every pixel differs from its neighbours.
+        /// </summary>
+        public static Surface Gradient(int width, int height)
+        {
+            return Picture(width, height, (x, y) => ColorBgra.FromBgr((byte)(x * 6), (byte)(y * 12), (byte)(x * y)));
+        }
+
+        public static IEnumerable<ColorBgra> Pixels(Surface surface)
+        {
+            return Pixels(surface, 0, 0, surface.Width, surface.Height);
+        }
+
+        public static IEnumerable<ColorBgra> Pixels(Surface surface, int left, int top, int width, int height)
+        {
+            for (int y = top; y < top + height; y++)
+            {
+                for (int x = left; x < left + width; x++)
+                {
+                    yield return surface[x, y];
+                }
+            }
         }
 
         public static Surface Run(string plugIn, Surface source, params string[] settings)

@@ -1,0 +1,47 @@
+using System.IO;
+using EffectHost;
+using Xunit;
+
+namespace EffectTests
+{
+    public class HostTests
+    {
+        [Theory]
+        [InlineData("Bars_H", "Bars_H")]
+        [InlineData("Col_Rainbow", "Col_Rainbow")]
+        [InlineData("LensFlare", "Lens Flares")]
+        [InlineData("Oblique", "Oblique")]
+        [InlineData("Panelling", "Panelling")]
+        [InlineData("Radialcolors", "Radial Colors")]
+        [InlineData("RainbowTwist", "Rainbow Twist")]
+        [InlineData("SeamlessTextureMaker", "Seamless Texture Maker")]
+        [InlineData("TubeOblique", "Tube Oblique")]
+        [InlineData("WaterReflection", "Water Reflection")]
+        [InlineData("XYCoords", "XYCoords")]
+        public void EachPlugInLoadsWithItsEffect(string plugIn, string name)
+        {
+            Assert.Equal(name, Render.Load(plugIn).Name);
+        }
+
+        /// <summary>
+        /// A name no token has, a property's range, a value of the wrong kind, and a range that
+        /// only a classic effect's dialog knows.
+        /// </summary>
+        [Theory]
+        [InlineData("Panelling", "Nothing=1")]
+        [InlineData("Panelling", "MoveHori=501")]
+        [InlineData("Panelling", "Steps=x")]
+        [InlineData("LensFlare", "amount2=0")]
+        public void BadSettingsFailAndWriteNothing(string plugIn, string setting)
+        {
+            string input = Path.GetTempFileName();
+            string output = input + ".png";
+            using (var picture = Render.Picture(8, 8, (x, y) => Render.White))
+            {
+                Host.Save(picture, input);
+            }
+            Assert.Equal(1, Host.Main(new[] { Render.PlugIn(plugIn), input, output, setting }));
+            Assert.False(File.Exists(output));
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using PaintDotNet;
+using Xunit;
+
+namespace EffectTests
+{
+    /// <summary>
+    /// On a 20x10 picture the blend modes swap the quarters: pixel (2,3) is read from (12,8).
+    /// </summary>
+    public class SeamlessTextureMakerTests
+    {
+        [Theory]
+        [InlineData("Lighten")]
+        [InlineData("Average")]
+        [InlineData("Darken")]
+        [InlineData("Cut")]
+        public void EachModeBlendsTheSwappedQuarterWithThePixel(string mode)
+        {
+            Surface source = Render.Gradient(20, 10);
+            Surface result = Render.Run("SeamlessTextureMaker", source, "Choice=" + mode);
+            ColorBgra moved = source[12, 8];
+            ColorBgra pixel = source[2, 3];
+            Func<byte, byte, byte> blend;
+            switch (mode)
+            {
+                case "Lighten": blend = Math.Max; break;
+                case "Darken": blend = Math.Min; break;
+                case "Average": blend = (a, b) => (byte)((a + b + 0.5f) / 2); break;
+                default: blend = (a, b) => a; break;
+            }
+            Assert.Equal(ColorBgra.FromBgr(blend(moved.B, pixel.B), blend(moved.G, pixel.G), blend(moved.R, pixel.R)), result[2, 3]);
+        }
+
+        /// <summary>
+        /// The left half is transparent, so in Cut mode pixel (12,8) reads a transparent pixel.
+        /// The host's primary colour is black, its secondary white.
+        /// </summary>
+        [Theory]
+        [InlineData("transp", 50, 60, 70, 0)]
+        [InlineData("primcol", 0, 0, 0, 255)]
+        [InlineData("secdcol", 255, 255, 255, 255)]
+        [InlineData("black", 0, 0, 0, 255)]
+        [InlineData("white", 255, 255, 255, 255)]
+        [InlineData("original", 0, 0, 200, 255)]
+        public void ATransparentPixelIsReplacedAsChosen(string choice, int b, int g, int r, int a)
+        {
+            Surface result = Render.Run("SeamlessTextureMaker", HalfTransparent(), "Choice=Cut", "Transp=" + choice);
+            Assert.Equal(ColorBgra.FromBgra((byte)b, (byte)g, (byte)r, (byte)a), result[12, 8]);
+        }
+
+        [Theory]
+        [InlineData("Alpha=false", 255)]
+        [InlineData("Alpha=true", 0)]
+        public void TransparentPixelsTakePartInTheBlendOnlyWhenIncluded(string include, int alpha)
+        {
+            Surface result = Render.Run("SeamlessTextureMaker", HalfTransparent(), "Choice=Darken", include);
+            Assert.Equal(ColorBgra.FromBgra(0, 0, 70, (byte)alpha), result[12, 8]);
+        }
+
+        private static Surface HalfTransparent()
+        {
+            return Render.Picture(20, 10, (x, y) => x < 10 ? ColorBgra.FromBgra(50, 60, 70, 0) : ColorBgra.FromBgr(0, 0, 200));
+        }
+    }
+}
