@@ -8,6 +8,7 @@ namespace EffectTests
     {
         [Theory]
         [InlineData("Bars_H", "Bars_H")]
+        [InlineData("BW_Moire", "BW_Moire")]
         [InlineData("Col_Rainbow", "Col_Rainbow")]
         [InlineData("LensFlare", "Lens Flares")]
         [InlineData("Oblique", "Oblique")]
@@ -16,6 +17,7 @@ namespace EffectTests
         [InlineData("RainbowTwist", "Rainbow Twist")]
         [InlineData("SeamlessTextureMaker", "Seamless Texture Maker")]
         [InlineData("TubeOblique", "Tube Oblique")]
+        [InlineData("Vibrato", "Vibrato")]
         [InlineData("WaterReflection", "Water Reflection")]
         [InlineData("XYCoords", "XYCoords")]
         public void EachPlugInLoadsWithItsEffect(string plugIn, string name)

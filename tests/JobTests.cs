@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using PaintDotNet;
 using Xunit;
@@ -45,6 +46,16 @@ namespace EffectTests
                 }
             }
             Assert.True(anyPrimary);
+        }
+
+        [Fact]
+        public void BWMoireDrawsGreyRingsThatChangeWithZoom()
+        {
+            Surface source = Render.Gradient(60, 40);
+            Surface rings = Render.Run("BW_Moire", source);
+            Assert.All(Render.Pixels(rings), pixel => Assert.True(pixel.B == pixel.G && pixel.G == pixel.R));
+            Assert.True(Render.Pixels(rings).Distinct().Count() > 10);
+            Assert.NotEqual(Render.Pixels(rings), Render.Pixels(Render.Run("BW_Moire", source, "Amount1=20")));
         }
 
         [Fact]
@@ -147,6 +158,30 @@ namespace EffectTests
                 Assert.Equal(source[x, 20], result[x, 20]);
                 Assert.Equal(source[Wrap(x + 10, 40), 0], result[x, 0]);
             }
+        }
+
+        [Fact]
+        public void VibratoChangesThePixelsInsideTheSelectionOnly()
+        {
+            Surface source = Render.Gradient(40, 30);
+            Rectangle selection = new Rectangle(10, 5, 20, 15);
+            Surface result = Render.Run("Vibrato", source, selection);
+            int changed = 0;
+            for (int y = 0; y < 30; y++)
+            {
+                for (int x = 0; x < 40; x++)
+                {
+                    if (selection.Contains(x, y))
+                    {
+                        changed += result[x, y].Equals(source[x, y]) ? 0 : 1;
+                    }
+                    else
+                    {
+                        Assert.Equal(source[x, y], result[x, y]);
+                    }
+                }
+            }
+            Assert.True(changed > 100);
         }
 
         [Fact]
