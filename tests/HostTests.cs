@@ -10,6 +10,7 @@ namespace EffectTests
         [InlineData("Bars_H", "Bars_H")]
         [InlineData("BW_Moire", "BW_Moire")]
         [InlineData("Col_Rainbow", "Col_Rainbow")]
+        [InlineData("GradientBlur", "Gradient Blur")]
         [InlineData("LensFlare", "Lens Flares")]
         [InlineData("Oblique", "Oblique")]
         [InlineData("Panelling", "Panelling")]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using PaintDotNet;
@@ -181,6 +182,101 @@ namespace GradientBlurEffect
             }
 
             return row;
+        }
+
+        // The centre of the zones, and the factor on x distances; set by OnRender.
+        double cx;
+        double cy;
+        double ratio;
+
+        protected override void OnRender(Rectangle[] rois, int startIndex, int length)
+        {
+            Surface dst = DstArgs.Surface;
+            Surface src = SrcArgs.Surface;
+            Rectangle selection = EnvironmentParameters.GetSelection(src.Bounds).GetBoundsInt();
+            ColorBgra lineColor = EnvironmentParameters.PrimaryColor;
+
+            // The offset moves the centre from the middle of the selection up to its edges.
+            cx = selection.Left + selection.Width * (1 + offset.First) / 2;
+            cy = selection.Top + selection.Height * (1 + offset.Second) / 2;
+
+            // Distance Mode gives the zones the selection's proportions (ellipse, rectangle);
+            // off, distances are in pixels and a circle stays a circle.
+            ratio = DistM ? (double)selection.Height / selection.Width : 1.0;
+
+            for (int i = startIndex; i < startIndex + length; ++i)
+            {
+                Rectangle rect = rois[i];
+                for (int y = rect.Top; y < rect.Bottom; y++)
+                {
+                    for (int x = rect.Left; x < rect.Right; x++)
+                    {
+                        double dist = Distance(x, y);
+                        if (Bord && (IsOnOutline(x, y, dist, Amount2) || IsOnOutline(x, y, dist, Amount3)))
+                        {
+                            dst[x, y] = lineColor;
+                            continue;
+                        }
+
+                        // The radius is 0 up to the unblurred distance, the blur amount from the
+                        // blurred distance on, and linear between. When the unblurred distance is
+                        // the larger the ramp runs the other way; equal distances give a step.
+                        double t = Amount3 == Amount2 ? (dist < Amount2 ? 0 : 1) : (dist - Amount2) / (Amount3 - Amount2);
+                        int radius = (int)(Amount1 * Math.Min(1.0, Math.Max(0.0, t)) + 0.5);
+
+                        dst[x, y] = radius == 0 ? src[x, y] : Blur(src, x, y, radius);
+                    }
+                }
+            }
+        }
+
+        // The distance from the centre as the shape measures it: circle, the straight line;
+        // square, the larger of the two axes; horiz, y only; vertic, x only.
+        double Distance(double x, double y)
+        {
+            double dx = Math.Abs(x - cx) * ratio;
+            double dy = Math.Abs(y - cy);
+            switch (Amount4)
+            {
+                case 0:
+                    return Math.Sqrt(dx * dx + dy * dy);
+                case 1:
+                    return Math.Max(dx, dy);
+                case 2:
+                    return dy;
+                default:
+                    return dx;
+            }
+        }
+
+        // A pixel is on a zone's outline when its right or lower neighbour lies on the other side.
+        bool IsOnOutline(int x, int y, double dist, int zone)
+        {
+            return (dist < zone) != (Distance(x + 1, y) < zone) || (dist < zone) != (Distance(x, y + 1) < zone);
+        }
+
+        // The weighted average of the source around (x, y), the row's weights taken along both
+        // axes; the part of the window off the surface is left out.
+        static ColorBgra Blur(Surface src, int x, int y, int radius)
+        {
+            int[] row = CreateGaussianBlurRow(radius);
+            long b = 0, g = 0, r = 0, a = 0, total = 0;
+
+            for (int j = Math.Max(0, y - radius); j <= Math.Min(src.Height - 1, y + radius); j++)
+            {
+                for (int k = Math.Max(0, x - radius); k <= Math.Min(src.Width - 1, x + radius); k++)
+                {
+                    long w = row[j - y + radius] * row[k - x + radius];
+                    ColorBgra c = src[k, j];
+                    b += w * c.B;
+                    g += w * c.G;
+                    r += w * c.R;
+                    a += w * c.A;
+                    total += w;
+                }
+            }
+
+            return ColorBgra.FromBgra((byte)((b + total / 2) / total), (byte)((g + total / 2) / total), (byte)((r + total / 2) / total), (byte)((a + total / 2) / total));
         }
 
         
