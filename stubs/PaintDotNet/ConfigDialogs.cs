@@ -59,20 +59,22 @@ namespace PaintDotNet.Effects
     /// </summary>
     public class StandInDialog : EffectConfigDialog
     {
-        private readonly Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
-        private int rows;
+        private readonly TableLayoutPanel rows = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Fill, Padding = new Padding(8) };
 
         public StandInDialog()
         {
-            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(150, 6) };
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 6) };
-            buttons.Controls.Add(ok);
+            FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom, Padding = new Padding(8) };
+            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            Controls.Add(rows);
             Controls.Add(buttons);
             AcceptButton = ok;
             CancelButton = cancel;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            ClientSize = new System.Drawing.Size(320, 46);
         }
 
         /// <summary>
@@ -80,12 +82,9 @@ namespace PaintDotNet.Effects
         /// </summary>
         protected Label AddRow(string caption, Control control)
         {
-            Label label = new Label { Text = caption, Location = new System.Drawing.Point(10, 12 + 30 * rows), AutoSize = true };
-            control.Location = new System.Drawing.Point(200, 10 + 30 * rows);
-            Controls.Add(label);
-            Controls.Add(control);
-            rows++;
-            ClientSize = new System.Drawing.Size(320, 46 + 30 * rows);
+            Label label = new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left };
+            rows.Controls.Add(label);
+            rows.Controls.Add(control);
             return label;
         }
 
