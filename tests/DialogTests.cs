@@ -6,67 +6,97 @@ using Xunit;
 namespace EffectTests
 {
     /// <summary>
-    /// The Lens Flares dialog, shown (a button clicks only on a shown form) as the host makes it.
+    /// The dialogs of Lens Flares and Sine Waves, shown (a button clicks only on a shown form) as
+    /// the host makes them.
     /// </summary>
-    public class LensFlareDialogTests
+    public class DialogTests
     {
-        private static EffectConfigDialog Show()
+        private static EffectConfigDialog Show(string plugIn)
         {
             using (Surface picture = Render.Picture(4, 4, (x, y) => Render.White))
             {
-                EffectConfigDialog dialog = EffectHost.Host.CreateDialog(Render.Load("LensFlare"), picture, picture.Bounds);
+                EffectConfigDialog dialog = EffectHost.Host.CreateDialog(Render.Load(plugIn), picture, picture.Bounds);
                 dialog.Show();
                 return dialog;
             }
         }
 
-        private static int Box(Form dialog, int row)
+        private static void Click(Form dialog, string button)
+        {
+            ((Button)dialog.Controls[button]).PerformClick();
+        }
+
+        /// <summary>
+        /// A row's number, checked to equal its slider's.
+        /// </summary>
+        private static int Row(Form dialog, int row)
         {
             int value = (int)((NumericUpDown)dialog.Controls["nAmount" + row]).Value;
             Assert.Equal(value, ((TrackBar)dialog.Controls["sAmount" + row]).Value);
             return value;
         }
 
-        private static int[] Token(EffectConfigDialog dialog)
+        private static void SetRow(Form dialog, int row, int value)
         {
-            dynamic token = dialog.EffectToken;
-            return new int[] { token.amount1, token.amount2, token.amount3, token.amount4, token.amount5, token.amount6 };
+            ((NumericUpDown)dialog.Controls["nAmount" + row]).Value = value;
+        }
+
+        private static int[] Token(EffectConfigDialog dialog, int rows)
+        {
+            object token = dialog.EffectToken;
+            int[] values = new int[rows];
+            for (int row = 1; row <= rows; row++)
+            {
+                values[row - 1] = (int)token.GetType().GetProperty("amount" + row).GetValue(token);
+                Assert.Equal(values[row - 1], Row(dialog, row));
+            }
+            return values;
         }
 
         [Fact]
-        public void EachNumberBoxAndItsSliderStayEqualAndFillTheToken()
+        public void LensFlaresKeepEachNumberBoxAndItsSliderEqualInTheToken()
         {
-            using (EffectConfigDialog dialog = Show())
+            using (EffectConfigDialog dialog = Show("LensFlare"))
             {
-                ((NumericUpDown)dialog.Controls["nAmount1"]).Value = -40;
+                SetRow(dialog, 1, -40);
                 ((TrackBar)dialog.Controls["sAmount6"]).Value = 7;
-
-                Assert.Equal(-40, Box(dialog, 1));
-                Assert.Equal(7, Box(dialog, 6));
-                Assert.Equal(new[] { -40, 10, 255, 255, 20, 7 }, Token(dialog));
+                Assert.Equal(new[] { -40, 10, 255, 255, 20, 7 }, Token(dialog, 6));
             }
         }
 
         [Fact]
-        public void ARowsResetAndResetAllRestoreTheDefaults()
+        public void LensFlaresResetARowOrAll()
         {
-            using (EffectConfigDialog dialog = Show())
+            using (EffectConfigDialog dialog = Show("LensFlare"))
             {
                 for (int row = 1; row <= 6; row++)
                 {
-                    ((NumericUpDown)dialog.Controls["nAmount" + row]).Value = 100;
+                    SetRow(dialog, row, 100);
                 }
+                Click(dialog, "rst2");
+                Assert.Equal(new[] { 100, 10, 100, 100, 100, 100 }, Token(dialog, 6));
+                Click(dialog, "buttonReset");
+                Assert.Equal(new[] { 10, 10, 255, 255, 20, 20 }, Token(dialog, 6));
+            }
+        }
 
-                ((Button)dialog.Controls["rst2"]).PerformClick();
-                Assert.Equal(10, Box(dialog, 2));
-                Assert.Equal(new[] { 100, 10, 100, 100, 100, 100 }, Token(dialog));
+        [Fact]
+        public void SineWavesKeepTheirRowsInTheTokenAndResetThem()
+        {
+            using (EffectConfigDialog dialog = Show("SinWaves"))
+            {
+                SinWavesConfigToken token = (SinWavesConfigToken)dialog.EffectToken;
+                SetRow(dialog, 1, 30);
+                SetRow(dialog, 4, 90);
+                ((CheckBox)dialog.Controls["checkBoxAntia"]).Checked = true;
+                Assert.Equal(new[] { 30, 2, 2, 90, 2 }, Token(dialog, 5));
+                Assert.True(token.antia);
 
-                ((Button)dialog.Controls["buttonReset"]).PerformClick();
-                for (int row = 1; row <= 6; row++)
-                {
-                    Box(dialog, row);
-                }
-                Assert.Equal(new[] { 10, 10, 255, 255, 20, 20 }, Token(dialog));
+                Click(dialog, "rst1");
+                Assert.Equal(new[] { 10, 2, 2, 90, 2 }, Token(dialog, 5));
+                Click(dialog, "buttonReset");
+                Assert.Equal(new[] { 10, 2, 2, 0, 2 }, Token(dialog, 5));
+                Assert.False(token.antia);
             }
         }
     }

@@ -17,6 +17,7 @@ namespace EffectTests
         [InlineData("Radialcolors", "Radial Colors")]
         [InlineData("RainbowTwist", "Rainbow Twist")]
         [InlineData("SeamlessTextureMaker", "Seamless Texture Maker")]
+        [InlineData("SinWaves", "Sine Waves")]
         [InlineData("TubeOblique", "Tube Oblique")]
         [InlineData("Vibrato", "Vibrato")]
         [InlineData("WaterReflection", "Water Reflection")]

@@ -149,6 +149,16 @@ namespace EffectTests
         }
 
         [Fact]
+        public void SineWavesShiftThePixelsAndSmoothThemWithAntiAliasing()
+        {
+            Surface source = Render.Gradient(40, 40);
+            Surface waves = Render.Run("SinWaves", source);
+            Assert.NotEqual(Render.Pixels(source), Render.Pixels(waves));
+            Assert.All(Render.Pixels(waves), pixel => Assert.Contains(pixel, Render.Pixels(source)));
+            Assert.NotEqual(Render.Pixels(waves), Render.Pixels(Render.Run("SinWaves", source, "antia=true")));
+        }
+
+        [Fact]
         public void TubeObliqueShiftsTheRowsMoreTowardsTheTopAndBottom()
         {
             Surface source = Render.Gradient(40, 40);
