@@ -186,9 +186,10 @@ namespace EffectHost
             using (RenderArgs dstArgs = new RenderArgs(result))
             using (RenderArgs srcArgs = new RenderArgs(source))
             {
-                for (int i = 0; i < rois.Count; i++)
+                Rectangle[] bands = rois.ToArray();
+                for (int i = 0; i < bands.Length; i++)
                 {
-                    effect.Render(token, dstArgs, srcArgs, rois.ToArray(), i, 1);
+                    effect.Render(token, dstArgs, srcArgs, bands, i, 1);
                 }
             }
             return result;
