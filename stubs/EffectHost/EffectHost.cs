@@ -88,7 +88,7 @@ namespace EffectHost
                     Console.Error.WriteLine("EffectHost: cancelled, nothing written");
                     return false;
                 }
-                using (Surface result = Render(effect, dialog == null ? null : dialog.EffectToken, source))
+                using (Surface result = Render(effect, token, source))
                 {
                     Save(result, args[2]);
                 }
@@ -116,7 +116,7 @@ namespace EffectHost
 
         /// <summary>
         /// Sets each "Name=value" on a copy of the dialog's token and hands it back to the dialog,
-        /// which refuses a value its controls can't hold.
+        /// which refuses a value its controls can't hold; the dialog keeps that token up to date.
         /// </summary>
         public static EffectConfigToken Configure(EffectConfigDialog dialog, IEnumerable<string> settings)
         {
