@@ -22,40 +22,57 @@ namespace EffectTests
         public void BarsHStartEachRowWithTheSecondaryThenThePrimaryColour()
         {
             ColorBgra blue = ColorBgra.FromBgr(200, 100, 10);
-            Surface result = Render.Run("Bars_H", Render.Picture(60, 20, (x, y) => blue));
+            Surface source = Render.Picture(80, 20, (x, y) => blue);
+            Rectangle selection = new Rectangle(20, 0, 60, 20);
+            Surface result = Render.Run("Bars_H", source, selection);
             bool anyPrimary = false;
             for (int y = 0; y < 20; y++)
             {
-                int x = 0;
-                while (x < 60 && result[x, y].Equals(Render.White))
+                int x = 20;
+                while (x < 80 && result[x, y].Equals(Render.White))
                 {
                     x++;
                 }
-                Assert.True(x > 0);
+                Assert.True(x > 20);
                 int bar = x;
-                while (x < 60 && result[x, y].Equals(Render.Black))
+                while (x < 80 && result[x, y].Equals(Render.Black))
                 {
                     x++;
                 }
                 anyPrimary |= x > bar;
-                // With the default 50 %, both bars end within the left half.
-                Assert.True(x <= 30);
-                for (; x < 60; x++)
+                // With the default 50 %, both bars end within the selection's left half.
+                Assert.True(x <= 50);
+                for (; x < 80; x++)
                 {
                     Assert.Equal(blue, result[x, y]);
                 }
             }
             Assert.True(anyPrimary);
+            // With 0 % each bar is the selection's first column alone.
+            Surface none = Render.Run("Bars_H", source, selection, "Amount=0");
+            for (int y = 0; y < 20; y++)
+            {
+                Assert.Equal(Render.White, none[20, y]);
+                Assert.Equal(blue, none[21, y]);
+            }
         }
 
         [Fact]
         public void BWMoireDrawsGreyRingsThatChangeWithZoom()
         {
             Surface source = Render.Gradient(60, 40);
-            Surface rings = Render.Run("BW_Moire", source);
-            Assert.All(Render.Pixels(rings), pixel => Assert.True(pixel.B == pixel.G && pixel.G == pixel.R));
-            Assert.True(Render.Pixels(rings).Distinct().Count() > 10);
-            Assert.NotEqual(Render.Pixels(rings), Render.Pixels(Render.Run("BW_Moire", source, "Amount1=20")));
+            Rectangle selection = new Rectangle(20, 10, 40, 30);
+            Surface rings = Render.Run("BW_Moire", source, selection);
+            Assert.All(Render.Pixels(rings, 20, 10, 40, 30), pixel => Assert.True(pixel.B == pixel.G && pixel.G == pixel.R));
+            Assert.True(Render.Pixels(rings, 20, 10, 40, 30).Distinct().Count() > 10);
+            // The rings centre on the selection's middle, (40,25).
+            for (int d = 1; d < 15; d++)
+            {
+                Assert.Equal(rings[40 - d, 25], rings[40 + d, 25]);
+                Assert.Equal(rings[40, 25 - d], rings[40, 25 + d]);
+            }
+            Surface zoomed = Render.Run("BW_Moire", source, selection, "Amount1=20");
+            Assert.NotEqual(Render.Pixels(rings, 20, 10, 40, 30), Render.Pixels(zoomed, 20, 10, 40, 30));
         }
 
         [Fact]
@@ -95,15 +112,15 @@ namespace EffectTests
         }
 
         [Fact]
-        public void PanellingMovesThePictureWithWrapAround()
+        public void PanellingMovesTheSelectionWithWrapAround()
         {
-            Surface source = Render.Gradient(30, 20);
-            Surface result = Render.Run("Panelling", source, "MoveHori=5", "MoveVert=1", "Steps=2");
-            for (int y = 0; y < 20; y++)
+            Surface source = Render.Gradient(40, 30);
+            Surface result = Render.Run("Panelling", source, new Rectangle(10, 5, 30, 20), "MoveHori=5", "MoveVert=1", "Steps=2");
+            for (int y = 5; y < 25; y++)
             {
-                for (int x = 0; x < 30; x++)
+                for (int x = 10; x < 40; x++)
                 {
-                    Assert.Equal(source[Wrap(x - 10, 30), Wrap(y + 2, 20)], result[x, y]);
+                    Assert.Equal(source[10 + Wrap(x - 20, 30), 5 + Wrap(y - 3, 20)], result[x, y]);
                 }
             }
         }
@@ -137,14 +154,18 @@ namespace EffectTests
         [Fact]
         public void SeamlessTextureMakerMirrorsSoThatOppositeEdgesMeet()
         {
-            Surface result = Render.Run("SeamlessTextureMaker", Render.Gradient(30, 20));
-            for (int y = 0; y < 20; y++)
+            // Each quarter of the selection (10,5,30,20) holds the whole selection, squeezed
+            // and mirrored.
+            Surface source = Render.Gradient(40, 30);
+            Surface result = Render.Run("SeamlessTextureMaker", source, new Rectangle(10, 5, 30, 20));
+            for (int y = 0; y < 10; y++)
             {
-                Assert.Equal(result[0, y], result[29, y]);
-            }
-            for (int x = 0; x < 30; x++)
-            {
-                Assert.Equal(result[x, 0], result[x, 19]);
+                for (int x = 0; x < 15; x++)
+                {
+                    ColorBgra squeezed = source[10 + 2 * x, 5 + 2 * y];
+                    Assert.Equal(squeezed, result[10 + x, 5 + y]);
+                    Assert.Equal(squeezed, result[39 - x, 24 - y]);
+                }
             }
         }
 
@@ -168,6 +189,9 @@ namespace EffectTests
                 Assert.Equal(source[x, 20], result[x, 20]);
                 Assert.Equal(source[Wrap(x + 10, 40), 0], result[x, 0]);
             }
+            // Without strength a selection keeps its pixels.
+            Surface still = Render.Run("TubeOblique", source, new Rectangle(15, 15, 20, 20));
+            Assert.Equal(Render.Pixels(source, 15, 15, 20, 20), Render.Pixels(still, 15, 15, 20, 20));
         }
 
         [Fact]
@@ -210,6 +234,10 @@ namespace EffectTests
                 Assert.True(result[x, 24].R > result[x, 24].B);
                 Assert.True(result[x, 24].A > result[x, 38].A);
             }
+            // Blurred, the alpha is averaged like the colours and fades the same way below the
+            // rows whose blur window reaches the horizon.
+            Surface blurred = Render.Run("WaterReflection", source, "Blur=2");
+            Assert.Equal(Render.Pixels(result, 0, 23, 40, 17).Select(pixel => pixel.A), Render.Pixels(blurred, 0, 23, 40, 17).Select(pixel => pixel.A));
         }
 
         [Fact]

@@ -68,10 +68,9 @@ namespace PaintDotNet.Effects
             for (int y = rect.Top; y < rect.Bottom; y++)
             {
                 // Example: Left=100, width 200 and Amount 50 give Next(200) of 0–199, so x1 falls
-                // in 50–149; Amount 0 always gives 0.
-                x1 = (int)(percent * (rand.Next(rect.Right - rect.Left) + rect.Left));
-                // Next(n) returns 0 to n-1, and Next(0) returns 0; Abs keeps the argument
-                // non-negative when x1 lies left of rect.Left.
+                // in 100–199; Amount 0 always gives Left.
+                x1 = (int)(percent * rand.Next(rect.Right - rect.Left)) + rect.Left;
+                // Next(n) returns 0 to n-1, and Next(0) returns 0.
                 x2 = (rand.Next(Math.Abs(x1 - rect.Left))) + rect.Left;
 
                 for (int x = rect.Left; x < rect.Right; x++)

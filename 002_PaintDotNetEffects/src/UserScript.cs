@@ -48,10 +48,10 @@ namespace PaintDotNet.Effects {
                  + selection.Top);
      for (int y = rect.Top; (y < rect.Bottom); y = (y + 1)) {
        int sqY = ((int)(((2 
-                     * y) - cy)));
+                     * y) - (2 * cy))));
        for (int x = rect.Left; (x < rect.Right); x = (x + 1)) {
          int sqX = ((int)(((2 
-                       * x) - cx)));
+                       * x) - (2 * cx))));
          // Brightness is Light plus or minus Fog along a sine of squared distance. With the
          // defaults 128 and 127 it spans 1 to 255. Other settings can go past that range and are
          // clamped to 0 to 255.

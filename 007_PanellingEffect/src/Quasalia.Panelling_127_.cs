@@ -101,26 +101,27 @@ namespace PanellingEffect
                     for (int x = area.Left; x < area.Right; ++x)
                     {
 
-                        // C# % keeps the sign of the dividend, so a negative sum gives a negative
-                        // remainder. The fix-up below folds it back into range, e.g. x=10,
+                        // Counted from left and taken modulo the selection's width. C# % keeps the
+                        // sign of the dividend, so a negative sum gives a negative remainder. The
+                        // fix-up below folds it back into range, e.g. x=10, left=0,
                         // moveHori=-30, right=100 gives -20, then 80.
-                        int xWithOffset = (x + moveHori) % right;
+                        int xWithOffset = (x - left + moveHori) % (right - left);
                         if (xWithOffset < 0)
                         {
-                            xWithOffset += right;
+                            xWithOffset += right - left;
                         }
 
-                        // Same wrap vertically. Rows are taken modulo the bottom edge of the
-                        // selection bounds, counted from row 0 and not from top.
-                        int yWithOffset = (y + moveVert) % bottom;
+                        // Same wrap vertically. Rows are counted from top and taken modulo the
+                        // selection's height.
+                        int yWithOffset = (y - top + moveVert) % (bottom - top);
                         if (yWithOffset < 0)
                         {
-                            yWithOffset += bottom;
+                            yWithOffset += bottom - top;
                         }
 
-                        // The result is always in range [0, right) and [0, bottom), so this
-                        // indexed read stays inside the source.
-                        ColorBgra color = src[xWithOffset, yWithOffset];
+                        // Added back to left and top, the result is always in range [left, right)
+                        // and [top, bottom), so this indexed read stays inside the selection.
+                        ColorBgra color = src[left + xWithOffset, top + yWithOffset];
                         *dstPtr = color;
                         ++dstPtr;
                     }

@@ -82,9 +82,10 @@ namespace TubeOblique
                     // At the centre row Cos(a0) is 1, so with Amount3 = 1 the shift there is a - a
                     // = 0. With Amount3 = 0 it is the full a.
                     float dx = (float)(Math.Cos(a0) * a - Value3 * a);
-                    // IEEERemainder returns a value within half a width of a multiple of w. The
-                    // checks below shift it by one width so it wraps around the selection's edges.
-                    float sample_X = (float)Math.IEEERemainder(dx + x, w);
+                    // Counted from the selection's left edge, IEEERemainder returns a value within
+                    // half a width of it. The checks below shift it by one width so it wraps
+                    // around the selection's edges.
+                    float sample_X = (float)Math.IEEERemainder(dx + x - selectionBounds.Left, w) + selectionBounds.Left;
                     if (sample_X < selectionBounds.Left)
                     {
                         sample_X = sample_X + (int)w;
@@ -100,7 +101,7 @@ namespace TubeOblique
                     // At the centre column Acos(0) gives Sin(b0) = 1, so Amount3 = 1 again cancels
                     // the shift there.
                     float dy = (float)(Math.Sin(b0) * b - Value3 * b);
-                    float sample_Y = (float)Math.IEEERemainder(dy + y, h);
+                    float sample_Y = (float)Math.IEEERemainder(dy + y - selectionBounds.Top, h) + selectionBounds.Top;
                     if (sample_Y < selectionBounds.Top)
                     {
                         sample_Y = sample_Y + (int)h;

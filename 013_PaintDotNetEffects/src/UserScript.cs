@@ -101,22 +101,23 @@ namespace PaintDotNet.Effects
 						{
 							for (int ii = iradius1; ii <= iradius2; ii++)
 							{
-								// Positions are scaled by the centre coordinate, not the
-								// half-width, so xx spans about -1 to 1 only when the selection
-								// starts at zero; a centre of 0 divides by zero.
-								double xx = (ii - centerX) / (double)centerX;
-								double yy = (jj - centerY) / (double)centerY;
+								// Positions are scaled by the half-width and half-height, so xx
+								// and yy span about -1 to 1 across the selection wherever it lies;
+								// a selection one pixel wide or high divides by zero.
+								double xx = (ii - centerX) / (double)(centerX - rectSelection.Left);
+								double yy = (jj - centerY) / (double)(centerY - rectSelection.Top);
 								// compute fxy
 								dMeanR = dMeanR + (0.5 + ((xx - yy) * (xx - aX) * (xx + aX) * (yy - bY) * (yy + bY)));
 							}
 						}						
+						dMeanR = dMeanR / ((jradius2 - jradius1 + 1) * (iradius2 - iradius1 + 1));
 						// The pixel is read by bilinear sample at whole-number coordinates, and
 						// only pixels inside the selection are written; others in dst are left as
 						// they are.
 						ColorBgra dstPixel = src.GetBilinearSample((float)i, (float)j);
-						// Each of up to nine neighbours adds 0.5 plus the polynomial, so dMeanR is
-						// a sum, not a mean. With xx = yy the polynomial is zero: nine neighbours
-						// give 4.5, and with the default Z of 0.5 that is 256 * 2.25 = 576.
+						// Each of up to nine neighbours adds 0.5 plus the polynomial, and dMeanR
+						// is their mean. With xx = yy the polynomial is zero: the mean is 0.5,
+						// and with the default Z of 0.5 that is 256 * 0.25 = 64.
 						int iMeanR = (int)(256 * (dMeanR * cZ));
 						// Define intensity factor in red, blue and green channels
 						dstPixel.R = (byte)(dstPixel.R + (byte)iMeanR);

@@ -251,9 +251,10 @@ namespace WaterReflectionEffect
                         // 100, dura_avg is 2, so at edge 200 shade is 256 at the horizon and 0 at
                         // row 400, the bottom of a 400-row image.
                         double shade = ((dura_avg * edge - y) * 256) / edge;
-                        // Colour channels are the box average of the blur window; alpha is scaled
-                        // by shade and clamped so it stays in byte range when shade goes negative.
-                        dst[x, y] = ColorBgra.FromBgra(Utility.ClampToByte((b1 / n1) + 0.5), Utility.ClampToByte((g1 / n1) + 0.5), Utility.ClampToByte((r1 / n1) + 0.5), Utility.ClampToByte(a1 * shade / 256));
+                        // All four channels are the box average of the blur window; alpha is then
+                        // scaled by shade and clamped so it stays in byte range when shade goes
+                        // negative.
+                        dst[x, y] = ColorBgra.FromBgra(Utility.ClampToByte((b1 / n1) + 0.5), Utility.ClampToByte((g1 / n1) + 0.5), Utility.ClampToByte((r1 / n1) + 0.5), Utility.ClampToByte((a1 / n1) * shade / 256));
 
                     }
                     else dst[x, y] = src[x, y];

@@ -204,24 +204,25 @@ namespace SeamlessTextureMaker.Effects
 					// smart helper : center aware mirroring and containing
 					if (vChoice == 0) //mirror on the axis
 					{
-						// Each half reads from twice its distance, so the whole image is squeezed
-						// and mirrored into every half. For example, with Right 100, x 70 reads
+						// Each half reads from twice its distance to the nearer edge, counted from the
+						// selection's left or top, so the whole selection is squeezed and mirrored
+						// into every half. For example, with Left 0 and Right 100, x 70 reads
 						// (99 - 70) * 2 = 58, and x 20 reads 40.
 						if (pxA < half_wd+selectionRectangle.Left) //we are on the left/top side
 						{
-							pxM *= 2; //first helping mirroring
+							pxM = (pxA - selectionRectangle.Left) * 2 + selectionRectangle.Left; //first helping mirroring
 						}
 						else 
 						{
-							pxM = (selectionRectangle.Right - 1 - pxA) * 2;
+							pxM = (selectionRectangle.Right - 1 - pxA) * 2 + selectionRectangle.Left;
 						}
 						if (pyA < half_hg+selectionRectangle.Top)
 						{
-							pyM *= 2; 
+							pyM = (pyA - selectionRectangle.Top) * 2 + selectionRectangle.Top; 
 						}
 						else
 						{
-							pyM = (selectionRectangle.Bottom - 1 - pyA) * 2;
+							pyM = (selectionRectangle.Bottom - 1 - pyA) * 2 + selectionRectangle.Top;
 						}
 					}
 					
