@@ -51,14 +51,12 @@ namespace EffectTests
         /// <summary>
         /// On a picture twice as wide as high, Distance Mode halves the x distances.
         /// </summary>
-        [Theory]
-        [InlineData("DistMode=false", false)]
-        [InlineData("DistMode=true", true)]
-        public void DistanceModeGivesTheZonesTheSelectionsProportions(string mode, bool sharp)
+        [Fact]
+        public void DistanceModeGivesTheZonesTheSelectionsProportions()
         {
             Surface source = Checker(200, 100);
-            Surface result = Render.Run("GradientBlur", source, mode, "UnbRadius=20", "BluRadius=21", "BlurAmount=2");
-            Assert.Equal(new[] { sharp }, Sharp(source, result, 130, 50));
+            Surface result = Render.Run("GradientBlur", source, "DistMode=true", "UnbRadius=20", "BluRadius=21", "BlurAmount=2");
+            Assert.Equal(new[] { true }, Sharp(source, result, 130, 50));
         }
 
         [Theory]

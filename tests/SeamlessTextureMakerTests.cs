@@ -1,5 +1,7 @@
 using System;
+using EffectHost;
 using PaintDotNet;
+using PaintDotNet.Effects;
 using Xunit;
 
 namespace EffectTests
@@ -33,18 +35,22 @@ namespace EffectTests
 
         /// <summary>
         /// The left half is transparent, so in Cut mode pixel (12,8) reads a transparent pixel.
-        /// The host's primary colour is black, its secondary white.
+        /// Here the primary colour is dark blue and the secondary light green.
         /// </summary>
         [Theory]
         [InlineData("transp", 50, 60, 70, 0)]
-        [InlineData("primcol", 0, 0, 0, 255)]
-        [InlineData("secdcol", 255, 255, 255, 255)]
+        [InlineData("primcol", 90, 10, 20, 255)]
+        [InlineData("secdcol", 120, 230, 140, 255)]
         [InlineData("black", 0, 0, 0, 255)]
         [InlineData("white", 255, 255, 255, 255)]
         [InlineData("original", 0, 0, 200, 255)]
         public void ATransparentPixelIsReplacedAsChosen(string choice, int b, int g, int r, int a)
         {
-            Surface result = Render.Run("SeamlessTextureMaker", HalfTransparent(), "Choice=Cut", "Transp=" + choice);
+            Effect effect = Render.Load("SeamlessTextureMaker");
+            Surface source = HalfTransparent();
+            EffectConfigToken token = Host.Configure(Host.CreateDialog(effect, source, source.Bounds), new[] { "Choice=Cut", "Transp=" + choice });
+            effect.EnvironmentParameters = new EffectEnvironmentParameters(ColorBgra.FromBgr(90, 10, 20), ColorBgra.FromBgr(120, 230, 140), source.Bounds, source);
+            Surface result = Host.Render(effect, token, source);
             Assert.Equal(ColorBgra.FromBgra((byte)b, (byte)g, (byte)r, (byte)a), result[12, 8]);
         }
 

@@ -27,10 +27,7 @@ namespace PaintDotNet.Effects
     {
         public EffectCategoryAttribute(EffectCategory category)
         {
-            Category = category;
         }
-
-        public EffectCategory Category { get; }
     }
 
     public static class SubmenuNames
@@ -76,7 +73,6 @@ namespace PaintDotNet.Effects
         protected Effect(string name, Image image, string subMenuName, EffectFlags flags)
         {
             Name = name;
-            Image = image;
             SubMenuName = subMenuName;
             Flags = flags;
         }
@@ -92,8 +88,6 @@ namespace PaintDotNet.Effects
         }
 
         public string Name { get; }
-
-        public Image Image { get; }
 
         public string SubMenuName { get; }
 

@@ -302,10 +302,7 @@ namespace PaintDotNet
     {
         private ImageResource(Image image)
         {
-            Reference = image;
         }
-
-        public Image Reference { get; }
 
         public static ImageResource FromImage(Image image)
         {
