@@ -56,7 +56,7 @@ namespace EffectTests
         {
             Surface source = Checker(200, 100);
             Surface result = Render.Run("GradientBlur", source, "DistMode=true", "UnbRadius=20", "BluRadius=21", "BlurAmount=2");
-            Assert.Equal(new[] { true }, Sharp(source, result, 130, 50));
+            Assert.True(Sharp(source, result, 130, 50)[0]);
         }
 
         [Theory]

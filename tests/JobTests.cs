@@ -201,9 +201,9 @@ namespace EffectTests
             Rectangle selection = new Rectangle(10, 5, 20, 15);
             Surface result = Render.Run("Vibrato", source, selection);
             int changed = 0;
-            for (int y = 5; y < 20; y++)
+            for (int y = selection.Top; y < selection.Bottom; y++)
             {
-                for (int x = 10; x < 30; x++)
+                for (int x = selection.Left; x < selection.Right; x++)
                 {
                     changed += result[x, y].Equals(source[x, y]) ? 0 : 1;
                 }
