@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using PaintDotNet;
 using Xunit;
 
@@ -95,6 +96,22 @@ namespace EffectTests
             Assert.True(result[70, 60].R > dark.R);
             Assert.Equal(dark, result[90, 10]);
             Assert.Equal(dark, result[10, 70]);
+            // Each flare is drawn once, whether one Render call takes all four bands or four
+            // threads render a band each at the same time; on a bigger picture the threads' scans
+            // meet.
+            Rectangle[] bands = Enumerable.Range(0, 4).Select(i => new Rectangle(0, 20 * i, 100, 20)).ToArray();
+            Surface atOnce = Render.Run("LensFlare", source, source.Bounds, bands, (render, count) => render(0, count), "amount2=1");
+            Assert.Equal(Render.Pixels(result), Render.Pixels(atOnce));
+            Surface big = Render.Picture(400, 320, (x, y) => x == 120 && y == 80 ? Render.White : dark);
+            bands = Enumerable.Range(0, 4).Select(i => new Rectangle(0, 80 * i, 400, 80)).ToArray();
+            Surface together = Render.Run("LensFlare", big, big.Bounds, bands, (render, count) =>
+            {
+                Barrier start = new Barrier(count);
+                Thread[] threads = Enumerable.Range(0, count).Select(i => new Thread(() => { start.SignalAndWait(); render(i, 1); })).ToArray();
+                Array.ForEach(threads, thread => thread.Start());
+                Array.ForEach(threads, thread => thread.Join());
+            }, "amount2=1");
+            Assert.Equal(Render.Pixels(Render.Run("LensFlare", big, "amount2=1")), Render.Pixels(together));
         }
 
         [Fact]
@@ -227,10 +244,10 @@ namespace EffectTests
                 Assert.True(result[x, 24].R > result[x, 24].B);
                 Assert.True(result[x, 24].A > result[x, 38].A);
             }
-            // Blurred, the alpha is averaged like the colours and fades the same way below the
-            // rows whose blur window reaches the horizon.
+            // Blurred, the alpha is averaged like the colours and fades the same way, also in the
+            // rows whose blur window takes in the horizon row.
             Surface blurred = Render.Run("WaterReflection", source, "Blur=2");
-            Assert.Equal(Render.Pixels(result, 0, 23, 40, 17).Select(pixel => pixel.A), Render.Pixels(blurred, 0, 23, 40, 17).Select(pixel => pixel.A));
+            Assert.Equal(Render.Pixels(result, 0, 21, 40, 19).Select(pixel => pixel.A), Render.Pixels(blurred, 0, 21, 40, 19).Select(pixel => pixel.A));
         }
 
         [Fact]

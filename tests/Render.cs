@@ -79,5 +79,23 @@ namespace EffectTests
             EffectConfigToken token = Host.Configure(Host.CreateDialog(effect, source, selection), settings);
             return Host.Render(effect, token, source);
         }
+
+        /// <summary>
+        /// Renders as Run does, but in the given rectangles, which calls hands on to the effect:
+        /// calls(render, rois.Length), where render(startIndex, length) is one Render call.
+        /// </summary>
+        public static Surface Run(string plugIn, Surface source, Rectangle selection, Rectangle[] rois, Action<Action<int, int>, int> calls, params string[] settings)
+        {
+            Effect effect = Load(plugIn);
+            EffectConfigToken token = Host.Configure(Host.CreateDialog(effect, source, selection), settings);
+            Surface result = new Surface(source.Width, source.Height);
+            result.CopySurface(source);
+            using (RenderArgs dstArgs = new RenderArgs(result))
+            using (RenderArgs srcArgs = new RenderArgs(source))
+            {
+                calls((startIndex, length) => effect.Render(token, dstArgs, srcArgs, rois, startIndex, length), rois.Length);
+            }
+            return result;
+        }
     }
 }

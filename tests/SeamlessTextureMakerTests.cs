@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using EffectHost;
 using PaintDotNet;
 using PaintDotNet.Effects;
@@ -61,6 +62,28 @@ namespace EffectTests
         {
             Surface result = Render.Run("SeamlessTextureMaker", HalfTransparent(), "Choice=Darken", include);
             Assert.Equal(ColorBgra.FromBgra(0, 0, 70, (byte)alpha), result[12, 8]);
+        }
+
+        /// <summary>
+        /// The selection (10,5,30,20), rendered in three columns, turns out as the same picture
+        /// cut out and rendered whole.
+        /// </summary>
+        [Theory]
+        [InlineData("Diag1")]
+        [InlineData("Diag2")]
+        public void TheDiagonalAxesMapTheSelectionWhereverItLiesAndInAnyTiles(string axis)
+        {
+            Surface source = Render.Gradient(40, 30);
+            Surface cut = Render.Run("SeamlessTextureMaker", Render.Picture(30, 20, (x, y) => source[10 + x, 5 + y]), "Axis=" + axis);
+            Rectangle[] columns = { new Rectangle(10, 5, 10, 20), new Rectangle(20, 5, 10, 20), new Rectangle(30, 5, 10, 20) };
+            Surface result = Render.Run("SeamlessTextureMaker", source, new Rectangle(10, 5, 30, 20), columns, (render, count) =>
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    render(i, 1);
+                }
+            }, "Axis=" + axis);
+            Assert.Equal(Render.Pixels(cut), Render.Pixels(result, 10, 5, 30, 20));
         }
 
         private static Surface HalfTransparent()

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Runtime.CompilerServices;
 using PaintDotNet;
 using PaintDotNet.Effects;
 
@@ -283,8 +284,10 @@ namespace LensFlare
 
         /// <summary>
         /// Render keeps state in fields, so the scan and the drawing happen only once per settings
-        /// change, not once per rois chunk.
+        /// change, not once per rois chunk. Calls are serialised, so render threads running at once
+        /// still see one scan and one drawing.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public override void Render(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs, Rectangle[] rois, int startIndex, int length)
         {
             LensFlareConfigToken token = ((LensFlareConfigToken)parameters);
@@ -376,10 +379,9 @@ namespace LensFlare
                 // it.
                 lock (dstArgs.Graphics)
                 {
-                    for (int i = startIndex; i < startIndex + length; ++i)
+                    // The flares cover the whole selection, so they are drawn once, not once per
+                    // rectangle of rois.
                     {
-                        Rectangle rect = rois[i];
-
                         // Vector from the selection centre to the light; flare distances are
                         // scaled along it.
                         vx = lightx - cx;
@@ -428,7 +430,8 @@ namespace LensFlare
             // it toward the centre.
             int _radiusMax = (int)(_radius * Value4 / 255f);
 
-            Graphics gfx = new RenderArgs(dst).Graphics;
+            RenderArgs args = new RenderArgs(dst);
+            Graphics gfx = args.Graphics;
             gfx.SmoothingMode = SmoothingMode.AntiAlias;
             float weight = 0;
             
@@ -457,9 +460,11 @@ namespace LensFlare
                 
                 SolidBrush b = new SolidBrush(Color.FromArgb(color2.A,color2.R,color2.G,color2.B));                
                 gfx.FillEllipse(b, _x, _y, 2 * r, 2 * r);
+                b.Dispose();
                 // A ring step of 0 or less never lowers r, so the loop would never end.
                 r = r - Value6;
             }
+            args.Dispose();
         }
 
         /// <summary>

@@ -214,13 +214,14 @@ namespace WaterReflectionEffect
                         {
                             // The wave amplitude grows with distance below the horizon. With scale
                             // 40 and edge 200, row 250 gives 40*50/200 = 10, and it is 0 at the
-                            // horizon itself.
-                            double iscale = scale * (iy - edge) / edge;
+                            // horizon itself and for a horizon at row 0, where no wave shifts the
+                            // sample.
+                            double iscale = edge > 0 ? scale * (iy - edge) / edge : 0;
                             for (int ix = blur_left; ix <= blur_right; ix++)
                             {
                                 // calculate sample-position
-                                float corr_x = (float)(mag_x * Math.Sin(angle + ix / iscale));
-                                float total_x = (float)(corr_x + iscale * Math.Sin(angle + iy / iscale));
+                                float corr_x = iscale != 0 ? (float)(mag_x * Math.Sin(angle + ix / iscale)) : 0;
+                                float total_x = iscale != 0 ? (float)(corr_x + iscale * Math.Sin(angle + iy / iscale)) : 0;
                                 // Mirrors the row about the horizon: with no offset mag_y is 2, so
                                 // at edge 200 row 250 samples row 150, plus the wave shift.
                                 float sy = (float)(mag_y * edge - iy + total_x);

@@ -113,7 +113,9 @@ namespace XYCoordsEffect
                     gh.SmoothingMode = SmoothingMode.AntiAlias;
                     // Without this clip, text from one ROI would spill into pixels that another
                     // render call owns.
-                    gh.Clip = new Region(roi);
+                    Region clip = new Region(roi);
+                    gh.Clip = clip;
+                    clip.Dispose();
 
                     // Source pixels are copied first because DrawString paints on top of dest;
                     // copying after would wipe the labels.
@@ -154,6 +156,9 @@ namespace XYCoordsEffect
                     }
                 }
             }
+            brush1.Dispose();
+            brush2.Dispose();
+            font.Dispose();
         }
 
         #region Enums

@@ -188,15 +188,16 @@ namespace SeamlessTextureMaker.Effects
                 	//Diagonal mode first
                 	if (vAxis == 3) //diag1 (from top left)
                     {
-						//scaling up the pixel position for the image...
-						pxA = (int)(i * ratiowd + 0.5f); //new x value using ratios
-						pyA = (int)(j * ratiohg + 0.5f); //new y value using ratios                    
+						//scaling up the pixel position for the selection, counted from its left and top...
+						pxA = (int)((i - selectionRectangle.Top) * ratiowd + 0.5f) + selectionRectangle.Left; //new x value using ratios
+						pyA = (int)((j - selectionRectangle.Left) * ratiohg + 0.5f) + selectionRectangle.Top; //new y value using ratios                    
              		}
 					if (vAxis == 4) //diag2 (from top right)
                     {
-						pxA = (int)(i * ratiowd + 0.5f);
-						// The column is reversed first, so the diagonal runs from the top right.
-						pyA = (int)((rect.Right - j - 1) * ratiohg + 0.5f);
+						pxA = (int)((i - selectionRectangle.Top) * ratiowd + 0.5f) + selectionRectangle.Left;
+						// The column is reversed within the selection first, so the diagonal runs from
+						// the top right.
+						pyA = (int)((selectionRectangle.Right - j - 1) * ratiohg + 0.5f) + selectionRectangle.Top;
 					}
 					pxM = pxA;
 					pyM = pyA;
