@@ -27,13 +27,13 @@ namespace PaintDotNet.Effects
         }
 
         public override EffectConfigDialog CreateConfigDialog () {
-            AmountEffectConfigDialog a_10_dialog = new AmountEffectConfigDialog();
-            a_10_dialog.Text = "Bars_H";
-            a_10_dialog.SliderMinimum = 0;
-            a_10_dialog.SliderMaximum = 100;
-            a_10_dialog.SliderInitialValue = 50;
-            a_10_dialog.SliderLabel = "% Length Ratio";
-            return a_10_dialog;
+            AmountEffectConfigDialog dialog = new AmountEffectConfigDialog();
+            dialog.Text = "Bars_H";
+            dialog.SliderMinimum = 0;
+            dialog.SliderMaximum = 100;
+            dialog.SliderInitialValue = 50;
+            dialog.SliderLabel = "% Length Ratio";
+            return dialog;
         }
 
         private void Render(Surface dst, Surface src, Rectangle rect)
