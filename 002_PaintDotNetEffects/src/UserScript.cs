@@ -6,8 +6,8 @@ namespace PaintDotNet.Effects {
 //override Render
    public override void Render(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs, Rectangle[] rois, int startIndex, int length) {
      PaintDotNet.Effects.ThreeAmountsConfigToken myToken = (PaintDotNet.Effects.ThreeAmountsConfigToken)parameters;
-     this.Amount1 = ((PaintDotNet.Effects.TwoAmountsConfigToken)(myToken)).Amount1;
-     this.Amount2 = ((PaintDotNet.Effects.TwoAmountsConfigToken)(myToken)).Amount2;
+     this.Amount1 = myToken.Amount1;
+     this.Amount2 = myToken.Amount2;
      this.Amount3 = myToken.Amount3;
      // Only the rectangles in this call's slice of rois are drawn.
      for (int i = startIndex; i < (startIndex + length); i = (i + 1)) {
@@ -19,14 +19,14 @@ namespace PaintDotNet.Effects {
    public override PaintDotNet.Effects.EffectConfigDialog CreateConfigDialog() {
      PaintDotNet.Effects.ThreeAmountsConfigDialog result = new PaintDotNet.Effects.ThreeAmountsConfigDialog();
      result.Text = "BW_Moire";
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount1Label = "Zoom";
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount1Minimum = 1;
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount1Maximum = 40;
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount1Default = 12;
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount2Label = "Light";
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount2Minimum = 1;
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount2Maximum = 255;
-     ((PaintDotNet.Effects.TwoAmountsConfigDialogBase)(result)).Amount2Default = 128;
+     result.Amount1Label = "Zoom";
+     result.Amount1Minimum = 1;
+     result.Amount1Maximum = 40;
+     result.Amount1Default = 12;
+     result.Amount2Label = "Light";
+     result.Amount2Minimum = 1;
+     result.Amount2Maximum = 255;
+     result.Amount2Default = 128;
      result.Amount3Label = "Fog";
      result.Amount3Minimum = 1;
      result.Amount3Maximum = 255;
