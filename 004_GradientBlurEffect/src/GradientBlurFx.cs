@@ -30,10 +30,10 @@ namespace GradientBlurEffect
             circle, square, horiz, vertic
         }
 
-        int Amount1;
-        int Amount2;
-        int Amount3;
-        int Amount4;
+        int blurAmount;
+        int unbRadius;
+        int bluRadius;
+        ChoiceList blurMode;
         Pair<double, double> offset;
         bool DistM;
         bool Bord;
@@ -141,14 +141,12 @@ namespace GradientBlurEffect
         protected override void OnSetRenderInfo(PropertyBasedEffectConfigToken newToken, RenderArgs dstArgs, RenderArgs srcArgs)
         {
           
-            Amount1 = newToken.GetProperty<Int32Property>(PropertyNames.BlurAmount).Value;
+            blurAmount = newToken.GetProperty<Int32Property>(PropertyNames.BlurAmount).Value;
 
-            Amount2 = newToken.GetProperty<Int32Property>(PropertyNames.UnbRadius).Value;
-            Amount3 = newToken.GetProperty<Int32Property>(PropertyNames.BluRadius).Value;
+            unbRadius = newToken.GetProperty<Int32Property>(PropertyNames.UnbRadius).Value;
+            bluRadius = newToken.GetProperty<Int32Property>(PropertyNames.BluRadius).Value;
 
-            // The choice value is stored as its enum ordinal: circle 0, square 1, horiz 2, vertic
-            // 3. Reordering ChoiceList changes these numbers.
-            Amount4 = (int)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.BlurMode).Value;
+            blurMode = (ChoiceList)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.BlurMode).Value;
 
             // Both components lie in [-1, +1], as declared in the property collection, so they are
             // relative to the image rather than in pixels.
@@ -212,7 +210,7 @@ namespace GradientBlurEffect
                     for (int x = rect.Left; x < rect.Right; x++)
                     {
                         double dist = Distance(x, y);
-                        if (Bord && (IsOnOutline(x, y, dist, Amount2) || IsOnOutline(x, y, dist, Amount3)))
+                        if (Bord && (IsOnOutline(x, y, dist, unbRadius) || IsOnOutline(x, y, dist, bluRadius)))
                         {
                             dst[x, y] = lineColor;
                             continue;
@@ -221,8 +219,8 @@ namespace GradientBlurEffect
                         // The radius is 0 up to the unblurred distance, the blur amount from the
                         // blurred distance on, and linear between. When the unblurred distance is
                         // the larger the ramp runs the other way; equal distances give a step.
-                        double t = Amount3 == Amount2 ? (dist < Amount2 ? 0 : 1) : (dist - Amount2) / (Amount3 - Amount2);
-                        int radius = (int)(Amount1 * Math.Min(1.0, Math.Max(0.0, t)) + 0.5);
+                        double t = bluRadius == unbRadius ? (dist < unbRadius ? 0 : 1) : (dist - unbRadius) / (bluRadius - unbRadius);
+                        int radius = (int)(blurAmount * Math.Min(1.0, Math.Max(0.0, t)) + 0.5);
 
                         dst[x, y] = radius == 0 ? src[x, y] : Blur(src, x, y, radius);
                     }
@@ -236,13 +234,13 @@ namespace GradientBlurEffect
         {
             double dx = Math.Abs(x - cx) * ratio;
             double dy = Math.Abs(y - cy);
-            switch (Amount4)
+            switch (blurMode)
             {
-                case 0:
+                case ChoiceList.circle:
                     return Math.Sqrt(dx * dx + dy * dy);
-                case 1:
+                case ChoiceList.square:
                     return Math.Max(dx, dy);
-                case 2:
+                case ChoiceList.horiz:
                     return dy;
                 default:
                     return dx;
