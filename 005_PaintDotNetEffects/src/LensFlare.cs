@@ -362,8 +362,8 @@ namespace LensFlare
                         // a brighter sum than any earlier scan.
                         if (t > this.lightw)
                         {                       
-                            this.lightx = (int)x;
-                            this.lighty = (int)y;
+                            this.lightx = x;
+                            this.lighty = y;
                             this.lightw = t;       
                         }
                     }
@@ -387,20 +387,20 @@ namespace LensFlare
                         vx = lightx - cx;
                         vy = lighty - cy;
                         
-                        if (Fa1 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da1,Ea1,Ca1);}
-                        if (Fb1 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db1,Eb1,Cb1);}
-                        if (Fa2 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da2,Ea2,Ca2);}
-                        if (Fb2 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db2,Eb2,Cb2);}
-                        if (Fa3 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da3,Ea3,Ca3);}
-                        if (Fb3 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db3,Eb3,Cb3);}
-                        if (Fa4 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da4,Ea4,Ca4);}
-                        if (Fb4 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db4,Eb4,Cb4);}
-                        if (Fa5 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da5,Ea5,Ca5);}
-                        if (Fb5 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db5,Eb5,Cb5);}
-                        if (Fa6 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da6,Ea6,Ca6);}
-                        if (Fb6 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db6,Eb6,Cb6);}
-                        if (Fa7 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da7,Ea7,Ca7);}
-                        if (Fb7 == 1) {DrawFlaRe(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db7,Eb7,Cb7);}
+                        if (Fa1 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da1,Ea1,Ca1);}
+                        if (Fb1 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db1,Eb1,Cb1);}
+                        if (Fa2 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da2,Ea2,Ca2);}
+                        if (Fb2 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db2,Eb2,Cb2);}
+                        if (Fa3 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da3,Ea3,Ca3);}
+                        if (Fb3 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db3,Eb3,Cb3);}
+                        if (Fa4 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da4,Ea4,Ca4);}
+                        if (Fb4 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db4,Eb4,Cb4);}
+                        if (Fa5 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da5,Ea5,Ca5);}
+                        if (Fb5 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db5,Eb5,Cb5);}
+                        if (Fa6 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da6,Ea6,Ca6);}
+                        if (Fb6 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db6,Eb6,Cb6);}
+                        if (Fa7 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Da7,Ea7,Ca7);}
+                        if (Fb7 == 1) {DrawFlare(dstArgs.Surface, srcArgs.Surface, selectedRegion ,Db7,Eb7,Cb7);}
                     }
                 }
                 this.ProcessStep=2;
@@ -411,7 +411,7 @@ namespace LensFlare
         /// Draws concentric filled circles around one flare point, largest first, each one shrunk
         /// by Value6.
         /// </summary>
-        private void DrawFlaRe(Surface dst, Surface src, PdnRegion selectionRegion , int distance, int radiusExt, uint ColorVal)
+        private void DrawFlare(Surface dst, Surface src, PdnRegion selectionRegion , int distance, int radiusExt, uint ColorVal)
         {
             ColorBgra color = ColorBgra.FromUInt32(ColorVal);
             ColorBgra color2 = ColorBgra.FromUInt32(ColorVal);
@@ -441,11 +441,11 @@ namespace LensFlare
                 _y = (int)(yC - r);
 
                  // Weight is 0 at the outermost ring, so W starts near 1.0013.
-                 weight = Math.Abs((float)(_radius - r));
+                 weight = Math.Abs(_radius - r);
 
                 if (r > _radiusMax)
                 {
-                    weight = Math.Abs((float)(r - _radiusMax));
+                    weight = Math.Abs(r - _radiusMax);
                     
                 }
 
@@ -491,17 +491,10 @@ namespace LensFlare
         /// </summary>
         private void Accum(ref int b ,  ref int g ,  ref int r ,  ref int a , ColorBgra col)
         {
-            int B = (int)b, G = (int)g, R = (int)r, A = (int)a;
-
-            B += col.B;
-            G += col.G;
-            R += col.R;
-            A += col.A;
-
-            b = B;
-            g = G;
-            r = R;
-            a = A;
+            b += col.B;
+            g += col.G;
+            r += col.R;
+            a += col.A;
         }
 
     }
