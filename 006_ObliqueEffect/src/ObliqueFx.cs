@@ -121,7 +121,7 @@ namespace ObliqueEffect
             
             // The source image is shown beneath the offset picker so the direction can be chosen
             // against the picture.
-            Surface preview = (this.EnvironmentParameters).SourceSurface;
+            Surface preview = this.EnvironmentParameters.SourceSurface;
             Bitmap bmp = preview.CreateAliasedBitmap();
             ImageResource ir = ImageResource.FromImage(bmp);
             configUI.SetPropertyControlValue(ObliqueFx.PropertyNames.Offset, "ImageUnderlay", ir);
@@ -172,11 +172,11 @@ namespace ObliqueEffect
 
             // d(j,i) = (step*in.off.x, step*-in.off.y);			// distance the texel moves with each best "row/col" coord
 
-            double ox = (double)this.step * this.offset.First;
+            double ox = this.step * this.offset.First;
 
             // The Y component is negated, so a positive vertical offset in the UI shifts rows the
             // opposite way from image rows. Both components scale with the steps factor.
-            double oy = (double)this.step * -this.offset.Second;
+            double oy = this.step * -this.offset.Second;
 
 
 
@@ -200,9 +200,9 @@ namespace ObliqueEffect
                 // part, while the row fraction advances by 1/samples. With level 2 (5 samples)
                 // this gives x = 0, 0.4, 0.8, 0.2, 0.6 and y = 0, 0.2, 0.4, 0.6, 0.8, so every
                 // sample sits at a distinct offset inside the unit pixel.
-                double e = (double)(k * nAAsteps) / (double)nAAsamples;  // vertices partition (column level)
+                double e = (double)(k * nAAsteps) / nAAsamples;  // vertices partition (column level)
 
-                double n = (double)(k)            / (double)nAAsamples;  // vertices partition (row level)
+                double n = (double)k / nAAsamples;  // vertices partition (row level)
 
 
 
@@ -238,9 +238,9 @@ namespace ObliqueEffect
 
                 double sH = dst.Height;	// source texture height
 
-                double stX = (double)dst.Width / 2.0;	// texture center x
+                double stX = dst.Width / 2.0;	// texture center x
 
-                double stY = (double)dst.Height / 2.0;	// texture center y
+                double stY = dst.Height / 2.0;	// texture center y
 
 
 
@@ -280,7 +280,7 @@ namespace ObliqueEffect
                             // reduced modulo the height into (-H, H). Adding i (0..H-1) and ec.Y
                             // (0..1) keeps newy inside (-H, 2H), which is why one add or one
                             // subtract below is enough to wrap it.
-                            double newy = (double)( ec.Y + ( i - stY + (j-stX)*oy%sH) + stY );
+                            double newy = ec.Y + ( i - stY + (j-stX)*oy%sH) + stY;
 
 
 
@@ -301,7 +301,7 @@ namespace ObliqueEffect
                             // The same bound holds for X: the term reduced modulo the width plus j
                             // and ec.X keeps newx inside (-W, 2W), so a single correction brings
                             // it into range.
-                            double newx = (double)( ec.X + (j - stX + (i-stY)*ox%sW) + stX );
+                            double newx = ec.X + (j - stX + (i-stY)*ox%sW) + stX;
 
 
 
