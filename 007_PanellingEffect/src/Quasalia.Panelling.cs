@@ -121,8 +121,7 @@ namespace PanellingEffect
 
                         // Added back to left and top, the result is always in range [left, right)
                         // and [top, bottom), so this indexed read stays inside the selection.
-                        ColorBgra color = src[left + xWithOffset, top + yWithOffset];
-                        *dstPtr = color;
+                        *dstPtr = src[left + xWithOffset, top + yWithOffset];
                         ++dstPtr;
                     }
                 }
