@@ -161,9 +161,9 @@ namespace RadialcolorsEffect
             vG = ((Int32Property)newToken.GetProperty(PropertyNames.LevelG)).Value;
             vB = ((Int32Property)newToken.GetProperty(PropertyNames.LevelB)).Value;
 
-            vfR = (int)((StaticListChoiceProperty)newToken.GetProperty(PropertyNames.ChoiceR)).Value;
-            vfG = (int)((StaticListChoiceProperty)newToken.GetProperty(PropertyNames.ChoiceG)).Value;
-            vfB = (int)((StaticListChoiceProperty)newToken.GetProperty(PropertyNames.ChoiceB)).Value;
+            vfR = (ChoiceList)((StaticListChoiceProperty)newToken.GetProperty(PropertyNames.ChoiceR)).Value;
+            vfG = (ChoiceList)((StaticListChoiceProperty)newToken.GetProperty(PropertyNames.ChoiceG)).Value;
+            vfB = (ChoiceList)((StaticListChoiceProperty)newToken.GetProperty(PropertyNames.ChoiceB)).Value;
 
             vQ = ((Int32Property)newToken.GetProperty(PropertyNames.NbRays)).Value;
             vK = ((DoubleProperty)newToken.GetProperty(PropertyNames.Ratio)).Value;
@@ -188,7 +188,8 @@ namespace RadialcolorsEffect
         }
 
         private double vX, vY, vK, vA, vL;
-        private int vR, vG, vB, vQ, vfR, vfG, vfB;
+        private int vR, vG, vB, vQ;
+        private ChoiceList vfR, vfG, vfB;
         private Pair<double, double> offset;
         private bool lines;
 
@@ -256,11 +257,9 @@ namespace RadialcolorsEffect
                     linR1 = true;
             }
 
-            // Case values follow the ChoiceList order: 0 Rays, 1 Circles, 2 Checkers, 3 TwistL, 4
-            // TwistR. Reordering the enum changes which formula each choice runs.
             switch (vfR)
             {
-                case 0:
+                case ChoiceList.Rays:
                     // The value swings around the amount v by up to v-1, so it spans 1..2v-1. For
                     // example, v = 128 gives 1..255, while v = 200 spans -199..399 and is clamped
                     // to 0..255.
@@ -272,7 +271,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                case 1:
+                case ChoiceList.Circles:
                     plotvalue = Utility.ClampToByte(vR + (vR - 1) * sr);
                     if (linR)
                         cR = plotvalue;
@@ -281,7 +280,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                case 2:
+                case ChoiceList.Checkers:
                     // The product of the two sines flips sign in alternating cells, which gives
                     // the checker pattern. It is a line only where both the radial and angular
                     // tests fail.
@@ -293,7 +292,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                case 3:
+                case ChoiceList.TwistL:
                      // Adding the angle to the radius turns the rings into spirals. TwistR
                      // subtracts it instead, so the spiral turns the other way.
                      plotvalue = Utility.ClampToByte(vR + (vR - 1) * srt0);
@@ -304,7 +303,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
                         
                     break;
-                case 4:
+                case ChoiceList.TwistR:
                     plotvalue = Utility.ClampToByte(vR + (vR - 1) * srt);
                     if (linR1)
                         cR = plotvalue;
@@ -317,7 +316,7 @@ namespace RadialcolorsEffect
 
             switch (vfG)
             {
-                case 0:
+                case ChoiceList.Rays:
                     plotvalue = Utility.ClampToByte(vG + (vG - 1) * st);
                     if (linT)
                         cG = plotvalue;
@@ -326,7 +325,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                case 1:
+                case ChoiceList.Circles:
                     plotvalue = Utility.ClampToByte(vG + (vG - 1) * sr);
                     if (linR)
                         cG = plotvalue;
@@ -335,7 +334,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                case 2:
+                case ChoiceList.Checkers:
                     plotvalue = Utility.ClampToByte(vG + (vG - 1) * sr * st);
                     if (linR || linT)
                         cG = plotvalue;
@@ -344,7 +343,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                 case 3:
+                 case ChoiceList.TwistL:
                      plotvalue = Utility.ClampToByte(vG + (vG - 1) * srt0);
                      if (linR0)
                         cG = plotvalue;
@@ -353,7 +352,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
                         
                     break;
-                case 4:
+                case ChoiceList.TwistR:
                     plotvalue = Utility.ClampToByte(vG + (vG - 1) * srt);
                     if (linR1)
                         cG = plotvalue;
@@ -366,7 +365,7 @@ namespace RadialcolorsEffect
 
             switch (vfB)
             {
-                case 0:
+                case ChoiceList.Rays:
                     plotvalue = Utility.ClampToByte(vB + (vB - 1) * st);
                     if (linT)
                         cB = plotvalue;
@@ -375,7 +374,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                case 1:
+                case ChoiceList.Circles:
                     plotvalue = Utility.ClampToByte(vB + (vB - 1) * sr);
                     if (linR)
                         cB = plotvalue;
@@ -384,7 +383,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                case 2:
+                case ChoiceList.Checkers:
                     plotvalue = Utility.ClampToByte(vB + (vB - 1) * sr * st);
                     if (linR || linT)
                         cB = plotvalue;
@@ -393,7 +392,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
 
                     break;
-                 case 3:
+                 case ChoiceList.TwistL:
                      plotvalue = Utility.ClampToByte(vB + (vB - 1) * srt0);
                      if (linR0)
                         cB = plotvalue;
@@ -402,7 +401,7 @@ namespace RadialcolorsEffect
                         cA -= (int)(plotvalue / 3.0 + 0.5);
                         
                     break;
-                case 4:
+                case ChoiceList.TwistR:
                     plotvalue = Utility.ClampToByte(vB + (vB - 1) * srt);
                     if (linR1)
                         cB = plotvalue;
