@@ -92,8 +92,8 @@ namespace RainbowTwistEffect
 
 			// The source image is shown under the offset picker so the centre can be placed on the
 			// picture.
-			Surface dstArgsSurface = this.EnvironmentParameters.SourceSurface;
-            Bitmap img = dstArgsSurface.CreateAliasedBitmap();
+			Surface sourceSurface = this.EnvironmentParameters.SourceSurface;
+            Bitmap img = sourceSurface.CreateAliasedBitmap();
 			ImageResource pic_offset = ImageResource.FromImage(img);
 			
 			configUI.SetPropertyControlValue(PropertyNames.XFact, ControlInfoPropertyNames.DisplayName, "X factor");
@@ -209,7 +209,7 @@ namespace RainbowTwistEffect
 			// Inside a line the channel keeps its flat level. With a transparent background, alpha
 			// is also reduced by a third of the wave value, rounded.
 			if (ok) l = ir;
-			else if (!lines) a-=(int)((double)ir/(double)3 +0.5);
+			else if (!lines) a-=(int)(ir/3.0 +0.5);
 		
 			m=0;
 			if ( vfG == 0 ) m         =Math.Sin(r+t+vAG);
@@ -218,7 +218,7 @@ namespace RainbowTwistEffect
 			if (x>0) {ok=false; if (Math.Abs(m)> x || 1-Math.Abs(m)>x) ok=true;}
 			ir        =Utility.ClampToByte(vG+(vG-1)*m);
             if (ok) v = ir;
-			else if (!lines) a-=(int)((double)ir/(double)3 +0.5);
+			else if (!lines) a-=(int)(ir/3.0 +0.5);
 
 			m=0;
 			if ( vfB == 0 ) m         =Math.Sin(r+t+vAB);
@@ -227,7 +227,7 @@ namespace RainbowTwistEffect
 			if (x>0) {ok=false; if (Math.Abs(m)> x || 1-Math.Abs(m)>x) ok=true;}
 			ir        =Utility.ClampToByte(vB+(vB-1)*m);
             if (ok) b = ir;
-			else if (!lines) a-=(int)((double)ir/(double)3 +0.5);
+			else if (!lines) a-=(int)(ir/3.0 +0.5);
 			
 			// Three channels can remove up to 85 each, so alpha may reach 0 but is clamped in case
 			// rounding overshoots. This keeps the byte cast below in range.
