@@ -26,10 +26,6 @@ namespace SeamlessTextureMaker.Effects
         // choices of operation  
         private enum ChoiceList
         {
-            /// <summary>
-            /// These numbers are compared as int literals in RenderRI (0, 2, 3, 4, 5), so
-            /// renumbering an item silently changes what the mode does.
-            /// </summary>
             Mirror = 0,     
 			Lighten = 2,
             Average = 3, 
@@ -40,10 +36,6 @@ namespace SeamlessTextureMaker.Effects
         // choices of axis
         private enum AxisList
         {
-            /// <summary>
-            /// RenderRI tests the axis by position (Horiz=1, Verti=2, Diag1=3, Diag2=4), so the
-            /// order of these items must stay as it is.
-            /// </summary>
             Both,
             Horiz,
             Verti,
@@ -55,8 +47,7 @@ namespace SeamlessTextureMaker.Effects
         private enum TranspList
         {
             /// <summary>
-            /// RenderRI tests the position in this list (1 to 5). With transp (0), a fully
-            /// transparent pixel is left as it is.
+            /// With transp, a fully transparent pixel is left as it is.
             /// </summary>
             transp,
             primcol,
@@ -67,10 +58,10 @@ namespace SeamlessTextureMaker.Effects
         }
                           
         //Internal variables
-        private int vChoice;
-        private int vAxis;
+        private ChoiceList vChoice;
+        private AxisList vAxis;
         private bool vAlpha;
-        private int vTransp;
+        private TranspList vTransp;
         
         public SeamlessTextureMakerEffect() : base(StaticName, StaticImage, SubmenuNames.Distort, EffectFlags.Configurable)        
 		{
@@ -128,12 +119,10 @@ namespace SeamlessTextureMaker.Effects
 
         protected override void OnSetRenderInfo(PropertyBasedEffectConfigToken newToken, RenderArgs dstArgs, RenderArgs srcArgs)
         {
-            // The choices are cast to int here because RenderRI compares plain numbers, not enum
-            // items.
-            vChoice = (int)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.Choice).Value;
-			vAxis = (int)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.Axis).Value;
-            vAlpha = (bool)newToken.GetProperty<BooleanProperty>(PropertyNames.Alpha).Value;
-			vTransp = (int)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.Transp).Value;
+            vChoice = (ChoiceList)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.Choice).Value;
+			vAxis = (AxisList)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.Axis).Value;
+            vAlpha = newToken.GetProperty<BooleanProperty>(PropertyNames.Alpha).Value;
+			vTransp = (TranspList)newToken.GetProperty<StaticListChoiceProperty>(PropertyNames.Transp).Value;
 			base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
         }
 
@@ -166,8 +155,8 @@ namespace SeamlessTextureMaker.Effects
             //handling colors
             ColorBgra colGForeground = EnvironmentParameters.PrimaryColor; 
 			ColorBgra colGBackground = EnvironmentParameters.SecondaryColor;
-			ColorBgra colNotPremult1 = ColorBgra.FromBgra((byte)0, (byte)0, (byte)0, (byte)255);
-			ColorBgra colNotPremult2 = ColorBgra.FromBgra((byte)255, (byte)255, (byte)255, (byte)255);
+			ColorBgra colBlack = ColorBgra.FromBgra(0, 0, 0, 255);
+			ColorBgra colWhite = ColorBgra.FromBgra(255, 255, 255, 255);
 			
 			//Some necessary memory
 			ColorBgra cSrcC;
@@ -186,13 +175,13 @@ namespace SeamlessTextureMaker.Effects
                 	pxA = j; pyA = i;
                 	
                 	//Diagonal mode first
-                	if (vAxis == 3) //diag1 (from top left)
+                	if (vAxis == AxisList.Diag1) //diag1 (from top left)
                     {
 						//scaling up the pixel position for the selection, counted from its left and top...
 						pxA = (int)((i - selectionRectangle.Top) * ratiowd + 0.5f) + selectionRectangle.Left; //new x value using ratios
 						pyA = (int)((j - selectionRectangle.Left) * ratiohg + 0.5f) + selectionRectangle.Top; //new y value using ratios                    
              		}
-					if (vAxis == 4) //diag2 (from top right)
+					if (vAxis == AxisList.Diag2) //diag2 (from top right)
                     {
 						pxA = (int)((i - selectionRectangle.Top) * ratiowd + 0.5f) + selectionRectangle.Left;
 						// The column is reversed within the selection first, so the diagonal runs from
@@ -203,7 +192,7 @@ namespace SeamlessTextureMaker.Effects
 					pyM = pyA;
 					
 					// smart helper : center aware mirroring and containing
-					if (vChoice == 0) //mirror on the axis
+					if (vChoice == ChoiceList.Mirror) //mirror on the axis
 					{
 						// Each half reads from twice its distance to the nearer edge, counted from the
 						// selection's left or top, so the whole selection is squeezed and mirrored
@@ -227,7 +216,7 @@ namespace SeamlessTextureMaker.Effects
 						}
 					}
 					
-					else if (vChoice == 1)//mirror
+					else if ((int)vChoice == 1)//mirror
 					{
 						pxM = selectionRectangle.Right - 1 - (pxA * 2);
 						pyM = selectionRectangle.Bottom - 1 - (pyA * 2);
@@ -258,11 +247,11 @@ namespace SeamlessTextureMaker.Effects
 					}         
                     
                     //Final Green axis choice                    
-                    if (vAxis == 1) //horiz
+                    if (vAxis == AxisList.Horiz) //horiz
                     {
                     	pxM = j;
                     }
-                    if (vAxis == 2) //verti
+                    if (vAxis == AxisList.Verti) //verti
                     {
                     	pyM = i;
                     }
@@ -280,11 +269,11 @@ namespace SeamlessTextureMaker.Effects
 					// checking if the source is transparent :we need the color!
 					if (cSrcC.A == 0)
 					{
-						if (vTransp == 1) {cSrcC = colGForeground;}
-						else if (vTransp == 2) {cSrcC = colGBackground;}
-						else if (vTransp == 3) {cSrcC = colNotPremult1;}
-						else if (vTransp == 4) {cSrcC = colNotPremult2;}
-						else if (vTransp == 5) {cSrcC = cSrcC = src[j, i];}
+						if (vTransp == TranspList.primcol) {cSrcC = colGForeground;}
+						else if (vTransp == TranspList.secdcol) {cSrcC = colGBackground;}
+						else if (vTransp == TranspList.black) {cSrcC = colBlack;}
+						else if (vTransp == TranspList.white) {cSrcC = colWhite;}
+						else if (vTransp == TranspList.original) {cSrcC = src[j, i];}
 					}
 					
 					// cSrcD is the unmoved pixel, blended against the remapped cSrcC.
@@ -292,11 +281,11 @@ namespace SeamlessTextureMaker.Effects
 					// checking if the source is transparent :we need the color!
 					if (cSrcD.A == 0)
 					{
-						if (vTransp == 1) {cSrcD = colGForeground;}
-						else if (vTransp == 2) {cSrcD = colGBackground;}
-						else if (vTransp == 3) {cSrcD = colNotPremult1;}
-						else if (vTransp == 4) {cSrcD = colNotPremult2;}
-						else if (vTransp == 5) {cSrcD = cSrcD = src[j, i];}
+						if (vTransp == TranspList.primcol) {cSrcD = colGForeground;}
+						else if (vTransp == TranspList.secdcol) {cSrcD = colGBackground;}
+						else if (vTransp == TranspList.black) {cSrcD = colBlack;}
+						else if (vTransp == TranspList.white) {cSrcD = colWhite;}
+						else if (vTransp == TranspList.original) {cSrcD = src[j, i];}
 					}
 
                     // cDest starts from the unmoved pixel so that, in the blend modes, its alpha
@@ -305,19 +294,19 @@ namespace SeamlessTextureMaker.Effects
 					// checking if the source is transparent :we need the color!
 					if (cDest.A == 0)
 					{
-						if (vTransp == 1) {cDest = colGForeground;}
-						else if (vTransp == 2) {cDest = colGBackground;}
-						else if (vTransp == 3) {cDest = colNotPremult1;}
-						else if (vTransp == 4) {cDest = colNotPremult2;}
-						else if (vTransp == 5) {cDest = cDest = src[j, i];}
+						if (vTransp == TranspList.primcol) {cDest = colGForeground;}
+						else if (vTransp == TranspList.secdcol) {cDest = colGBackground;}
+						else if (vTransp == TranspList.black) {cDest = colBlack;}
+						else if (vTransp == TranspList.white) {cDest = colWhite;}
+						else if (vTransp == TranspList.original) {cDest = src[j, i];}
 					}					
                
 					// For normal mode
-					if (vChoice == 0 || vChoice == 5)
+					if (vChoice == ChoiceList.Mirror || vChoice == ChoiceList.Cut)
 					{
 						cDest = cSrcC;
 					}
-					else if (vChoice == 2)
+					else if (vChoice == ChoiceList.Lighten)
 					{
 						cDest.R = Math.Max(cSrcC.R, cSrcD.R);
 						cDest.G = Math.Max(cSrcC.G, cSrcD.G);
@@ -326,7 +315,7 @@ namespace SeamlessTextureMaker.Effects
 						// on.
 						if (vAlpha) {cDest.A = Math.Max(cSrcC.A, cSrcD.A);}
 					}
-					else if (vChoice == 3)
+					else if (vChoice == ChoiceList.Average)
 					{
 						// The cast truncates. For example, 10 and 15 give (25 + 0.5) / 2 = 12.75,
 						// which becomes 12.
@@ -335,7 +324,7 @@ namespace SeamlessTextureMaker.Effects
 						cDest.B = (byte)(((float)cSrcC.B + (float)cSrcD.B + 0.5f) / 2);
 						if (vAlpha) {cDest.A = (byte)(((float)cSrcC.A + (float)cSrcD.A + 0.5f) / 2);}
 					}
-					else if (vChoice == 4)
+					else if (vChoice == ChoiceList.Darken)
 					{
 						cDest.R = Math.Min(cSrcC.R, cSrcD.R);
 						cDest.G = Math.Min(cSrcC.G, cSrcD.G);
