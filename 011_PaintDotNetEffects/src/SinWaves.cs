@@ -40,7 +40,7 @@ namespace PaintDotNet.Effects
 
         public SinWaves()
         : base(
-            SinWaves.StaticName, (Image)SinWaves.StaticIcon, SinWaves.StaticSubMenuName, EffectFlags.Configurable)
+            SinWaves.StaticName, SinWaves.StaticIcon, SinWaves.StaticSubMenuName, EffectFlags.Configurable)
         {
         }
 
@@ -57,12 +57,12 @@ namespace PaintDotNet.Effects
         {
             SinWavesConfigToken myconfig = (SinWavesConfigToken)parameters;
 
-            double amp1 = (double)myconfig.amount1;
-            double per1 = (double)myconfig.amount3;
-            double amp2 = (double)myconfig.amount2;
+            double amp1 = myconfig.amount1;
+            double per1 = myconfig.amount3;
+            double per2 = myconfig.amount2;
             // Phase is entered in degrees and converted to radians, e.g. 90 becomes PI/2.
-            double per2 = (double)myconfig.amount4 * Math.PI / 180.0;
-            bool   antia = (bool)myconfig.antia;
+            double phase = myconfig.amount4 * Math.PI / 180.0;
+            bool   antia = myconfig.antia;
 
             Rectangle selectionBounds = EnvironmentParameters.GetSelection(srcArgs.Bounds).GetBoundsInt();
             int w = selectionBounds.Width;
@@ -70,7 +70,7 @@ namespace PaintDotNet.Effects
 
             // When smoothing is on, amount5 sets the sampling density; high2 = high*high + 1
             // samples are averaged per pixel.
-            int high = (int)myconfig.amount5;
+            int high = myconfig.amount5;
             int high2 = 0;
             PointF[] offset;
             if (antia)
@@ -81,8 +81,8 @@ namespace PaintDotNet.Effects
                 offset = new PointF[high2];
                 for (int i = 0; i < high2; i++)
                 {
-                    double ox = (double)(i * high) / (double)high2;
-                    double oy = (double)i / (double)high2;
+                    double ox = (double)(i * high) / high2;
+                    double oy = (double)i / high2;
                     ox -= (int)ox;
                     offset[i] = new PointF((float)ox, (float)oy);
                 }
@@ -100,10 +100,10 @@ namespace PaintDotNet.Effects
             {
                 stepx = 2 * Math.PI / (w / per1);
             }
-            // The horizontal shift depends on y; stepy fits amp2 waves down the selection height.
-            if (amp1 != 0.0 && amp2 != 0.0)
+            // The horizontal shift depends on y; stepy fits per2 waves down the selection height.
+            if (amp1 != 0.0 && per2 != 0.0)
             {
-                stepy = 2 * Math.PI / (h / amp2);
+                stepy = 2 * Math.PI / (h / per2);
             }
             lock (dstArgs.Graphics)
             {
@@ -121,7 +121,7 @@ namespace PaintDotNet.Effects
                                 {
                                     // The offset lies within +-amp1 and is reduced modulo the
                                     // selection height.
-                                    y += (double)(amp1 * Math.Sin(i * stepx + per2) % h);
+                                    y += amp1 * Math.Sin(i * stepx + phase) % h;
                                 }
                                 // Adding 0.5 before truncating rounds non-negative values to the
                                 // nearest pixel.
@@ -138,9 +138,9 @@ namespace PaintDotNet.Effects
                                     yi -= srcArgs.Height;
                                 }
                                 double x = i;
-                                if (amp1 != 0.0 && amp2 != 0.0)
+                                if (amp1 != 0.0 && per2 != 0.0)
                                 {
-                                    x += (double)(amp1 * Math.Sin(j * stepy + per2) % w);
+                                    x += amp1 * Math.Sin(j * stepy + phase) % w;
                                 }
                                 int xi = (int)(0.5 + x);
                                 if (xi < 0)
@@ -165,7 +165,7 @@ namespace PaintDotNet.Effects
                                     double y = pxy.Y + j;
                                     if (amp1 != 0.0 && per1 != 0.0)
                                     {
-                                        y += (double)(amp1 * Math.Sin(i * stepx + per2) % h);
+                                        y += amp1 * Math.Sin(i * stepx + phase) % h;
                                     }
                                     int yi = (int)(0.5 + y);
                                     if (yi < 0)
@@ -177,9 +177,9 @@ namespace PaintDotNet.Effects
                                         yi -= srcArgs.Height;
                                     }
                                     double x = pxy.X + i;
-                                    if (amp1 != 0.0 && amp2 != 0.0)
+                                    if (amp1 != 0.0 && per2 != 0.0)
                                     {
-                                        x += (double)(amp1 * Math.Sin(j * stepy + per2) % w);
+                                        x += amp1 * Math.Sin(j * stepy + phase) % w;
                                     }
                                     int xi = (int)(0.5 + x);
                                     if (xi < 0)
