@@ -38,10 +38,10 @@ namespace TubeOblique
         {
             // The three amounts are copied into fields on each call and read by RenderRI for every
             // rectangle.
-            ThreeAmountsConfigToken tintConfigToken = (ThreeAmountsConfigToken)parameters;
-            Value1 = tintConfigToken.Amount1;
-            Value2 = tintConfigToken.Amount2;
-            Value3 = tintConfigToken.Amount3;
+            ThreeAmountsConfigToken token = (ThreeAmountsConfigToken)parameters;
+            Value1 = token.Amount1;
+            Value2 = token.Amount2;
+            Value3 = token.Amount3;
 
             for (var i = startIndex; i < startIndex + length; ++i)
             {
@@ -52,8 +52,6 @@ namespace TubeOblique
 
         void RenderRI(Surface dst, Surface src, Rectangle rect)
         {
-            EnvironmentParameters.GetSelection(src.Bounds);
-
             Rectangle selectionBounds = EnvironmentParameters.GetSelection(src.Bounds).GetBoundsInt();
 
             long w = selectionBounds.Right - selectionBounds.Left;
@@ -88,11 +86,11 @@ namespace TubeOblique
                     float sample_X = (float)Math.IEEERemainder(dx + x - selectionBounds.Left, w) + selectionBounds.Left;
                     if (sample_X < selectionBounds.Left)
                     {
-                        sample_X = sample_X + (int)w;
+                        sample_X = sample_X + w;
                     }
                     if (sample_X >= selectionBounds.Right)
                     {
-                        sample_X = sample_X - (int)w;
+                        sample_X = sample_X - w;
                     }
 
                     // Same mapping as a0, taken across columns so that x - cx spans -1..1 for
@@ -104,11 +102,11 @@ namespace TubeOblique
                     float sample_Y = (float)Math.IEEERemainder(dy + y - selectionBounds.Top, h) + selectionBounds.Top;
                     if (sample_Y < selectionBounds.Top)
                     {
-                        sample_Y = sample_Y + (int)h;
+                        sample_Y = sample_Y + h;
                     }
                     if (sample_Y >= selectionBounds.Bottom)
                     {
-                        sample_Y = sample_Y - (int)h;
+                        sample_Y = sample_Y - h;
                     }
 
                     // The bilinear sample takes fractional coordinates, so sub-pixel shifts blend
@@ -122,26 +120,26 @@ namespace TubeOblique
         #region Dialog
         public override EffectConfigDialog CreateConfigDialog()
         {
-            ThreeAmountsConfigDialog addNoiseConfigDialog = new ThreeAmountsConfigDialog();
-            addNoiseConfigDialog.Amount1Default = 0;
-            addNoiseConfigDialog.Amount1Label = Strings.TubeOblique_Amount1_Name;
-            addNoiseConfigDialog.Amount1Minimum = -800;
-            addNoiseConfigDialog.Amount1Maximum = 800;
+            ThreeAmountsConfigDialog dialog = new ThreeAmountsConfigDialog();
+            dialog.Amount1Default = 0;
+            dialog.Amount1Label = Strings.TubeOblique_Amount1_Name;
+            dialog.Amount1Minimum = -800;
+            dialog.Amount1Maximum = 800;
 
-            addNoiseConfigDialog.Amount2Default = 0;
-            addNoiseConfigDialog.Amount2Label = Strings.TubeOblique_Amount2_Name;
-            addNoiseConfigDialog.Amount2Minimum = -800;
-            addNoiseConfigDialog.Amount2Maximum = 800;
+            dialog.Amount2Default = 0;
+            dialog.Amount2Label = Strings.TubeOblique_Amount2_Name;
+            dialog.Amount2Minimum = -800;
+            dialog.Amount2Maximum = 800;
 
-            addNoiseConfigDialog.Amount3Default = 1;
-            addNoiseConfigDialog.Amount3Label = Strings.TubeOblique_Amount3_Name;
-            addNoiseConfigDialog.Amount3Minimum = 0;
+            dialog.Amount3Default = 1;
+            dialog.Amount3Label = Strings.TubeOblique_Amount3_Name;
+            dialog.Amount3Minimum = 0;
             // Amount3 is limited to 0 or 1, which turns the centre offset off or on.
-            addNoiseConfigDialog.Amount3Maximum = 1;
+            dialog.Amount3Maximum = 1;
 
-            addNoiseConfigDialog.Text = Strings.TubeOblique_Name;
+            dialog.Text = Strings.TubeOblique_Name;
 
-            return addNoiseConfigDialog;
+            return dialog;
         }
         #endregion
     }
