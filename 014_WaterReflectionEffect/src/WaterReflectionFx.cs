@@ -138,9 +138,7 @@ namespace WaterReflectionEffect
         }
         private void RenderRI(Surface dst, Surface src, Rectangle rect)
         {
-            EnvironmentParameters.GetSelection(src.Bounds);
             Rectangle selection_bounds = EnvironmentParameters.GetSelection(src.Bounds).GetBoundsInt();
-            ColorBgra back_color = EnvironmentParameters.PrimaryColor;
             // The slider gives degrees, while Math.Sin expects radians.
             double angle = (Math.PI / 180) * iAngle;
             // Offsets range from -2 to 2, so each magnification stays between 0 and 4, and the
@@ -231,7 +229,7 @@ namespace WaterReflectionEffect
                                     sy = selection_bounds.Bottom + sy;
                                 if (sy >= selection_bounds.Bottom)
                                     sy = sy - selection_bounds.Bottom;
-                                float sx = (float)(ix + corr_x);
+                                float sx = ix + corr_x;
                                 // A shift past the left or right side is mirrored by subtracting
                                 // the wobble instead of adding it.
                                 if (sx < 0) sx = ix - corr_x;
