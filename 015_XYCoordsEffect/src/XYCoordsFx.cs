@@ -87,7 +87,6 @@ namespace XYCoordsEffect
         {
             Surface dest = DstArgs.Surface;
             Surface src = SrcArgs.Surface;
-            EnvironmentParameters.GetSelection(src.Bounds);
             Rectangle rect = EnvironmentParameters.GetSelection(src.Bounds).GetBoundsInt();
 
             // Define brushes
@@ -100,8 +99,8 @@ namespace XYCoordsEffect
 
             // Offset spans -1..1 and maps to 0..step: -1 puts labels at the cell corner, 0 at the
             // middle, 1 at the next grid line. With stepx 100 and offset 0, Dx is 50.
-            int Dx = (int)((0.5 + 0.5 * (double)offset.First) * stepx);
-            int Dy = (int)((0.5 + 0.5 * (double)offset.Second) * stepy);
+            int Dx = (int)((0.5 + 0.5 * offset.First) * stepx);
+            int Dy = (int)((0.5 + 0.5 * offset.Second) * stepy);
 
             for (int ri = startIndex; ri < startIndex + length; ++ri)
             {
